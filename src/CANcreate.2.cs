@@ -8,9 +8,6 @@ using System.Threading;
 using System.Management;
 using System.Xml.Serialization;
 using System.ComponentModel.Design;
-using canlibCLSNET;
-using MD = canlibCLSNET.canlib.MessageData;
-using CANimport;
 
 namespace CANcreate
 {

@@ -101,9 +101,8 @@ namespace CANcreate {
 
 			// Generate global variables
 			foreach (DesignMessage m in design.messageList) {
-				// Globals are declared only for values that are used. The decode code below
-				// assigns every value that is in range, so an unused label is assigned but never
-				// declared.
+				// Globals are declared only for values that are used, and the decode code below
+				// skips the unused ones too.
 				foreach (DesignValue v in m.valueList) {
 					if (v.Used) {
 						// A one-bit value becomes a bool and anything wider becomes an int.
@@ -138,6 +137,8 @@ namespace CANcreate {
 						script.AppendFormat("\t\t}} else if (ID == 0x{0:X8}) {{\n", m.ID);
 					}
 					foreach (DesignValue v in m.valueList) {
+						if (!v.Used)
+							continue;
 						int firstByte, lastByte;
 						// Big-endian fields start at the byte holding their highest bit and walk
 						// downward. For example, offset 8 and count 16 give firstByte 2 and

@@ -284,7 +284,7 @@ namespace CANcreate
 			Segment hoverSegment;
 			if (Simulator.active && design.FindSegmentAtPoint(mousePosition, out hoverWire, out hoverSegment))
 			{
-				if (hoverWire.memoryType == MemoryType.Integer || hoverWire.memoryType == MemoryType.Boolean)
+				if (hoverWire.memoryType == MemoryType.Int32 || hoverWire.memoryType == MemoryType.Boolean)
 				{
 					// Integer and boolean wires holding 0 or 1 are shown as False or True; any
 					// other value is shown as a number.

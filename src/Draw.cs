@@ -6,7 +6,7 @@ namespace CANcreate
 	/// <summary>
 	/// None marks an operation that draws nothing.
 	/// </summary>
-	enum DrawType {None, DrawImage, DrawText, DrawNumber, DrawIntro, AlterImage}
+	enum DrawType {None, DrawImage, DrawText, DrawNumber, DrawIntro, AlterImage, Bitmap, BitmapSource, BitmapSourceRotation, Text, Line, Fill, Erase}
 	/// <summary>
 	/// One drawing operation; the fields used depend on type, and unset rectangles stay empty.
 	/// </summary>

@@ -42,7 +42,11 @@ namespace CANcreate
         {
             string configFileName = String.Format("{0}\\User\\Config.xml", Global.ApplicationPath);
 
-            Parse.ParseDocument(configFileName);
+            if (!Parse.ParseDocument(configFileName))
+            {
+                AddMessage("ERROR: Unable to load {0}: {1}", configFileName, Parse.exceptionMessage);
+                return;
+            }
 
             Parse.ReadStartDocument();
             Parse.ReadStartElement("Configuration");

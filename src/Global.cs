@@ -72,9 +72,9 @@ namespace CANcreate {
 			return Program.mainForm.WindowState == FormWindowState.Maximized;
 		}
 
-		public static void Init() {
+		public static bool Init() {
 			Settings.Init();
-			Database.LoadDatabase();
+			return Database.LoadDatabase();
 		}
 
 		// useful properties

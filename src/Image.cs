@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 using Img = System.Drawing.Image;
 namespace CANcreate
 {
-	class Image
+	class MyImage
 	{
 		public bool loaded = false;
 		public bool loadFail = false;
@@ -34,7 +34,7 @@ namespace CANcreate
 			{
 				using (fSrc = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 				{
-					sourceImageStore = Texture2D.FromStream(Global.graphicsDevice, fSrc);
+					sourceImageStore = Texture2D.FromStream(Render.graphicsDevice, fSrc);
 					fSrc.Close();
 				}
 				Color[] clrSrc = new Color[sourceImageStore.Width * sourceImageStore.Height];
@@ -48,7 +48,7 @@ namespace CANcreate
 				}
 
 
-				premultImageStore = new Texture2D(Global.graphicsDevice, sourceImageStore.Width, sourceImageStore.Height);
+				premultImageStore = new Texture2D(Render.graphicsDevice, sourceImageStore.Width, sourceImageStore.Height);
 
 				premultImageStore.SetData(clrSrc);
 				loaded = true;

@@ -312,7 +312,7 @@ namespace CANcreate
 
 				int xPos = (targetWidth - resizedWidth) / 2;
 				int yPos = (targetHeight - resizedHeight) / 2;
-				var destRect = new Rectangle(xPos, yPos, resizedWidth, resizedHeight);
+				var destRect = new System.Drawing.Rectangle(xPos, yPos, resizedWidth, resizedHeight);
 
 				gr.DrawImage(sourceImage, destRect);
 

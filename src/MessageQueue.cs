@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using canlibCLSNET;
 using System.Windows.Forms;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Peak.Can.Basic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Content;
 using System.Threading;
 
 namespace CANcreate

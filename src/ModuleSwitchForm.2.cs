@@ -542,7 +542,7 @@ namespace CANcreate
 
 			SetAddOnKeys(0);
 
-			if (enableAuxIO != AuxIOType.Disabled)
+			if (enableAuxIO != AuxIOType.None)
 			{
 				// AIN switches are enabled as per AuxInputs.
 				for (int i = 0; i < 3; i++)
@@ -835,17 +835,5 @@ namespace CANcreate
 			AddMessage("Serial Number: \"{0}\"", text);
 		}
 
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && (components != null))
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
 	}
 }

@@ -49,7 +49,6 @@ namespace CANcreate
 		int readErrorCounter = 0;
 		bool suppressColorChanges = false;
 
-		System.ComponentModel.IContainer components;
 		Label label1;
 		Label moduleVoltageLabel;
 		ListBox messageListBox;

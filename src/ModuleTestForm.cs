@@ -257,7 +257,7 @@ namespace CANcreate {
 			this.testList.Add(new SwitchAndLEDTest(this));
 			// With "Continue Without 612PKT" checked, only the switch and LED test runs.
 			if (!this.continueWithout612PKT) {
-				if (this.moduleInfo.auxIO != ModuleInfo.AuxIo.None) {
+				if (this.moduleInfo.auxIO != AuxIOType.None) {
 					this.testList.Add(new AddOnKeyTest(this));
 					this.testList.Add(new AuxOutputTest(this));
 				}

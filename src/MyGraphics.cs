@@ -35,17 +35,17 @@ namespace CANcreate
             spriteBatch.Begin(SpriteSortMode.Deferred, blendState, null, null, null, null, matrix);
         }
 
-        public static void Draw(Texture2D texture, Rectangle target, Color color)
+        public static void Draw(Texture2D texture, Microsoft.Xna.Framework.Rectangle target, Color color)
         {
            spriteBatch.Draw(texture, target, color);
         }
 
-        public static void Draw(Texture2D texture, Rectangle target, Rectangle? source, Color color)
+        public static void Draw(Texture2D texture, Microsoft.Xna.Framework.Rectangle target, Microsoft.Xna.Framework.Rectangle? source, Color color)
         {
             spriteBatch.Draw(texture, target, source, color);
         }
 
-        public static void Draw(Texture2D texture, Rectangle target, Rectangle? source, Color color, float rotation, Vector2 origin, SpriteEffects effects, float layerDepth)
+        public static void Draw(Texture2D texture, Microsoft.Xna.Framework.Rectangle target, Microsoft.Xna.Framework.Rectangle? source, Color color, float rotation, Microsoft.Xna.Framework.Vector2 origin, SpriteEffects effects, float layerDepth)
         {
             spriteBatch.Draw(texture, target, source, color, rotation, origin, effects, layerDepth);
         }

@@ -74,6 +74,12 @@ namespace CANcreate
                 case "PKD":
                     Global.publishModule = Module.ModulePKD;
                     break;
+                case "Embedded":
+                    Global.publishModule = Module.ModuleEmbedded;
+                    break;
+                case "SAMC21":
+                    Global.publishModule = Module.ModuleSAMC21;
+                    break;
                 default:
                     break;
             }
@@ -136,11 +142,11 @@ namespace CANcreate
 
                 if (design.truncateFileName == true)
                 {
-                    scriptFilename = scriptFilename.ToUpperInvariant();
+                    scriptFilename = Path.Combine(Path.GetDirectoryName(scriptFilename), Path.GetFileName(scriptFilename).ToUpperInvariant());
                 }
 
-                // A truncated file name also has its case changed in the directory part of the
-                // path. An existing file is overwritten.
+                // Only the file name has its case changed, so the folder is found on a
+                // case-sensitive file system. An existing file is overwritten.
                 textWriter = new StreamWriter(scriptFilename);
             }
             catch (Exception e)
@@ -176,6 +182,7 @@ namespace CANcreate
             // Write part data to script file.
             if (WritePartScript() == false)
             {
+                textWriter.Close();
                 return false;
             }
 

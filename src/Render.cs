@@ -88,12 +88,12 @@ namespace CANcreate
 			Microsoft.Xna.Framework.Rectangle xnaTarget = new Microsoft.Xna.Framework.Rectangle(target.X, target.Y, target.Width, target.Height);
 			if (source == null)
 			{
-				spriteBatch.Draw(texture, xnaTarget, null, xnaColor, rotation, xnaOrigin, effects, 0);
+				spriteBatch.Draw(texture, xnaTarget, null, xnaColor, rotation, xnaOrigin, (SpriteEffects)effects, 0);
 			}
 			else
 			{
 				Microsoft.Xna.Framework.Rectangle xnaSource = new Microsoft.Xna.Framework.Rectangle(source.Value.X, source.Value.Y, source.Value.Width, source.Value.Height);
-				spriteBatch.Draw(texture, xnaTarget, xnaSource, xnaColor, rotation, xnaOrigin, effects, 0);
+				spriteBatch.Draw(texture, xnaTarget, xnaSource, xnaColor, rotation, xnaOrigin, (SpriteEffects)effects, 0);
 			}
 		}
 

@@ -902,6 +902,7 @@ namespace CANcreate
                 TCLightMsg msg = new TCLightMsg();
                 msg.MsgType = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_EXTENDED;
                 msg.ID = ID;
+                bytes = Math.Min(bytes, msg.Data.Length);
                 msg.Len = (byte)bytes;
                 // The caller must supply at least bytes entries in data.
                 for (int i = 0; i < bytes; i++)

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using DockSample.Docking;
 using System.IO;
-using canlibCLSNET;
 
 
 namespace CodeScript
@@ -39,7 +37,7 @@ namespace CodeScript
                 //   ok to eliminate this test.
                 if (!CANcreate.Publish.Route(design, form))
                 {
-                    Results.resultTextList = CANcreate.Publish.resultTextList;
+                    Results.resultTextList = new System.Collections.Generic.List<CANcreate.ResultText>(CANcreate.Publish.resultTextList);
                     return false;
                 }
             }

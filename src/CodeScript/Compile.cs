@@ -977,7 +977,7 @@ namespace CodeScript
                     bytecode.Add((byte)OpCode.Add); // add with index
                     if (token.address)
                     {
-                        valueStack.Push(new Value(variable.name, variable.type, true));
+                        valueStack.Push(new Value(variable.name, variable.isArray ? variable.type : Variable.Dereference(variable.type), true));
                         if (showDebugText)
                             debugText.Append(" (Addr)");
                     }
@@ -1043,6 +1043,8 @@ namespace CodeScript
                             // Non-last assignments use the store-and-push form so the value stays
                             // available, as in a = b = 3.
                             StoreValueFromStack(bytecode, value2.typeSize, !lastToken);
+                            if (!lastToken)
+                                valueStack.Push(new Value(value2, token.text));
                             break;
 
                         case "+=":
@@ -1116,6 +1118,8 @@ namespace CodeScript
                                     break;
                             }
                             StoreValueFromStack(bytecode, value2.typeSize, !lastToken);
+                            if (!lastToken)
+                                valueStack.Push(new Value(value2, token.text));
                             break;
 
                         case "+":
@@ -1281,7 +1285,10 @@ namespace CodeScript
                             value1 = valueStack.Pop();
                             PushValueFromPopAddress(bytecode, value1.typeSize);
                             if (!lastToken)
+                            {
+                                bytecode.Add((byte)OpCode.Swap);
                                 bytecode.Add((byte)OpCode.Over);
+                            }
                             bytecode.Add((byte)OpCode.Inc);
                             StoreValueFromStack(bytecode, value1.typeSize, false);
                             if (lastToken)
@@ -1305,7 +1312,10 @@ namespace CodeScript
                             value1 = valueStack.Pop();
                             PushValueFromPopAddress(bytecode, value1.typeSize);
                             if (!lastToken)
+                            {
+                                bytecode.Add((byte)OpCode.Swap);
                                 bytecode.Add((byte)OpCode.Over);
+                            }
                             bytecode.Add((byte)OpCode.Dec);
                             StoreValueFromStack(bytecode, value1.typeSize, false);
                             if (!lastToken)

@@ -680,21 +680,24 @@ namespace CodeScript
                 //check for comments
                 if (i < length - 1 && !in_string && !in_char)
                 {
-                    if (input[i] == '/' && input[i + 1] == '/')
+                    if (input[i] == '/' && input[i + 1] == '/' && !in_comment_block)
                     {
                         in_comment_line = true;
+                        output.Append("  ");
                         ++i;
                         continue;
                     }
-                    else if (input[i] == '/' && input[i + 1] == '*')
+                    else if (input[i] == '/' && input[i + 1] == '*' && !in_comment_line)
                     {
                         in_comment_block = true;
+                        output.Append("  ");
                         ++i;
                         continue;
                     }
-                    else if (input[i] == '*' && input[i + 1] == '/')
+                    else if (input[i] == '*' && input[i + 1] == '/' && in_comment_block)
                     {
                         in_comment_block = false;
+                        output.Append("  ");
                         ++i;
                         continue;
                     }

@@ -234,6 +234,10 @@ namespace CodeScript
 
     public void Dump(Memory memory, int memoryOffset)
     {
+      Results.ShowOutput("{0} variables:", this);
+      foreach (Variable variable in variableList)
+        foreach (string line in variable.Dump(memory, memoryOffset).Split('\n'))
+          Results.ShowOutput(line);
     }
   }
 }

@@ -376,6 +376,7 @@ namespace CodeScript {
                     }
                     else {
                         Results.ShowError(token, "Expecting closing array bracket.");
+                        return false;
                     }
 
                 }

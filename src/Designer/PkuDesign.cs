@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using System.Diagnostics;
-using microchip.hex;
 
 namespace CANcreate.Designer
 {
@@ -325,8 +324,7 @@ namespace CANcreate.Designer
             transmitBytes = intelHex.GetByte(8);
             switchCount = intelHex.GetByte(9);
             addOnKeyByteIndex = intelHex.GetByte(10);
-            // Only the low byte at offset 12 is read, although two bytes are written there.
-            moduleID = intelHex.GetByte(12);
+            moduleID = intelHex.GetUInt16(12);
             
             receiveCanID = intelHex.GetUInt32(0x10);
             receiveCanMask = intelHex.GetUInt32(0x14);
@@ -382,10 +380,10 @@ namespace CANcreate.Designer
 
             // The bit index is held to 0-63 and the length to 0-8, so a value from erased memory
             // cannot go out of range.
-            primaryBrightnessBitIndex = Math.Max(0, Math.Min(63, intelHex.GetByte(0x3E0)));
-            primaryBrightnessBitCount = Math.Max(0, Math.Min(8, intelHex.GetByte(0x3E1)));
-            backlightBrightnessBitIndex = Math.Max(0, Math.Min(63, intelHex.GetByte(0x3E2)));
-            backlightBrightnessBitCount = Math.Max(0, Math.Min(8, intelHex.GetByte(0x3E3)));
+            primaryBrightnessBitIndex = Math.Max(0, Math.Min(63, (int)intelHex.GetByte(0x3E0)));
+            primaryBrightnessBitCount = Math.Max(0, Math.Min(8, (int)intelHex.GetByte(0x3E1)));
+            backlightBrightnessBitIndex = Math.Max(0, Math.Min(63, (int)intelHex.GetByte(0x3E2)));
+            backlightBrightnessBitCount = Math.Max(0, Math.Min(8, (int)intelHex.GetByte(0x3E3)));
 
             //** retrieve single-bit brightness option flag
             byte optionByte = intelHex.GetByte(0x18);
@@ -412,7 +410,7 @@ namespace CANcreate.Designer
                 case (byte)CanSpeeds.Speed125: canSpeed = CanSpeeds.Speed125; break;
                 case (byte)CanSpeeds.Speed500: canSpeed = CanSpeeds.Speed500; break;
                 case (byte)CanSpeeds.Speed1000: canSpeed = CanSpeeds.Speed1000; break;
-                case (byte)CanSpeeds.Autobaud: canSpeed = CanSpeeds.Autobaud; break;
+                case (byte)CanSpeeds.AutoBaud: canSpeed = CanSpeeds.AutoBaud; break;
                 default: canSpeed = CanSpeeds.Speed250; break;
             }
 

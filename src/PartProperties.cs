@@ -1,0 +1,244 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace CANcreate
+{
+	/// <summary>
+	/// Edits a placed part: only the fields its base part's Enable flags allow, plus the size of
+	/// display elements.
+	/// </summary>
+	internal class PartProperties : Form
+	{
+		public Design design;
+		public Part part;
+
+		private Button okButton;
+		private Button cancelButton;
+		private int rowTop = 12;
+
+		private TextBox drawXText, drawYText, drawPageText, widthText, heightText, filenameText, customText;
+		private TextBox canIDText, canMaskText, constantText, timerText, decimalText;
+		private ComboBox imageCombo, fontCombo;
+		private CheckBox transparentCheck, padZerosCheck, disableOverflowCheck, tenthsCheck, verticalCheck;
+		private Button colorButton, backgroundButton;
+
+		public PartProperties()
+		{
+			InitializeComponent();
+		}
+
+		private void InitializeComponent()
+		{
+			this.okButton = new Button();
+			this.cancelButton = new Button();
+			this.SuspendLayout();
+			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			this.okButton.DialogResult = DialogResult.OK;
+			this.okButton.Location = new Point(156, 40);
+			this.okButton.Name = "okButton";
+			this.okButton.Size = new Size(75, 23);
+			this.okButton.Text = "OK";
+			this.okButton.Click += new EventHandler(this.okButton_Click);
+			this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			this.cancelButton.DialogResult = DialogResult.Cancel;
+			this.cancelButton.Location = new Point(237, 40);
+			this.cancelButton.Name = "cancelButton";
+			this.cancelButton.Size = new Size(75, 23);
+			this.cancelButton.Text = "Cancel";
+			this.AcceptButton = this.okButton;
+			this.CancelButton = this.cancelButton;
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
+			this.ClientSize = new Size(324, 75);
+			this.Controls.Add(this.okButton);
+			this.Controls.Add(this.cancelButton);
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "PartProperties";
+			this.ShowIcon = false;
+			this.ShowInTaskbar = false;
+			this.StartPosition = FormStartPosition.CenterParent;
+			this.Text = "Part Properties";
+			this.ResumeLayout(false);
+		}
+
+		/// <summary>
+		/// Puts a label and its control on the next row of a dialog and grows the dialog to fit.
+		/// </summary>
+		internal static T AddRow<T>(Form form, ref int top, string text, T control) where T : Control
+		{
+			Label label = new Label();
+			label.Text = text;
+			label.Location = new Point(12, top + 3);
+			label.Size = new Size(110, 13);
+			control.Location = new Point(128, top);
+			if (!(control is CheckBox || control is Button)) control.Width = form.ClientSize.Width - 140;
+			form.Controls.Add(label);
+			form.Controls.Add(control);
+			top += 27;
+			form.ClientSize = new Size(form.ClientSize.Width, top + 40);
+			return control;
+		}
+
+		private TextBox AddText(string text, string value)
+		{
+			TextBox textBox = new TextBox();
+			textBox.Text = value;
+			return AddRow(this, ref rowTop, text, textBox);
+		}
+
+		private CheckBox AddCheck(string text, bool value)
+		{
+			CheckBox checkBox = new CheckBox();
+			checkBox.Checked = value;
+			return AddRow(this, ref rowTop, text, checkBox);
+		}
+
+		private Button AddColor(string text, MyColor color)
+		{
+			Button button = new Button();
+			button.BackColor = System.Drawing.Color.FromArgb(color.R, color.G, color.B);
+			button.Click += new EventHandler(this.colorButton_Click);
+			return AddRow(this, ref rowTop, text, button);
+		}
+
+		public void Init()
+		{
+			BasePart basePart = Database.partList[part.basePartIndex];
+			Text = string.Format("Part Properties - {0} {1}", part.name, part.refDesText);
+			if (basePart.enableDrawPosition)
+			{
+				drawXText = AddText("Display X:", part.draw.X.ToString());
+				drawYText = AddText("Display Y:", part.draw.Y.ToString());
+			}
+			if (basePart.enablePage) drawPageText = AddText("Display page (0 = all):", part.drawPage.ToString());
+			if (basePart.displayElement)
+			{
+				widthText = AddText("Width:", part.width.ToString());
+				heightText = AddText("Height:", part.height.ToString());
+			}
+			if (basePart.enableFilename) filenameText = AddText("File name:", part.filename);
+			if (basePart.enableText) customText = AddText(basePart.textLabel != "" ? basePart.textLabel : "Text:", part.customText);
+			if (basePart.enableCan) canIDText = AddText("CAN ID (hex):", part.canID.ToString("X"));
+			if (basePart.enableCanMask) canMaskText = AddText("CAN mask (hex):", part.canMask.ToString("X"));
+			if (basePart.enableConstant) constantText = AddText(basePart.constantLabel != "" ? basePart.constantLabel : "Constant:", part.constant.ToString());
+			if (basePart.enableTimer) timerText = AddText("Time (ms):", part.timer.ToString());
+			if (basePart.enableImage)
+			{
+				imageCombo = new ComboBox();
+				imageCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+				foreach (MyImage image in Library.imageCollection)
+				{
+					imageCombo.Items.Add(image.name);
+				}
+				MyImage current = Library.GetImageWithNameNoEmpty(part.image);
+				imageCombo.SelectedIndex = current == null ? 0 : Library.imageCollection.IndexOf(current);
+				AddRow(this, ref rowTop, "Image:", imageCombo);
+				Button browseButton = new Button();
+				browseButton.Text = "Browse...";
+				browseButton.Click += new EventHandler(this.browseButton_Click);
+				AddRow(this, ref rowTop, "", browseButton);
+			}
+			if (basePart.enableColor)
+			{
+				colorButton = AddColor("Colour:", part.color);
+				backgroundButton = AddColor("Background:", part.background);
+			}
+			if (basePart.enableTransparent) transparentCheck = AddCheck("Transparent:", part.transparent);
+			if (basePart.enablePadZeros) padZerosCheck = AddCheck("Pad zeros:", part.padZeros);
+			if (basePart.enableDisableOverflow) disableOverflowCheck = AddCheck("Disable overflow:", part.disableOverflow);
+			if (basePart.enableTenths) tenthsCheck = AddCheck("Tenths:", part.tenths);
+			if (basePart.enableVertical) verticalCheck = AddCheck("Vertical:", part.vertical);
+			if (basePart.enableFont)
+			{
+				fontCombo = new ComboBox();
+				fontCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+				for (DisplayFont font = DisplayFont.Small; font < DisplayFont.MAX; font++)
+				{
+					fontCombo.Items.Add(font.ToString());
+				}
+				fontCombo.SelectedIndex = (int)part.font;
+				AddRow(this, ref rowTop, "Font:", fontCombo);
+			}
+			if (basePart.enableDecimal) decimalText = AddText("Decimal places:", part.decimalPos.ToString());
+			if (rowTop == 12)
+			{
+				AddRow(this, ref rowTop, "This part has no properties.", new Label());
+			}
+		}
+
+		private static uint ParseHex(string text, uint defaultValue)
+		{
+			uint value;
+			return uint.TryParse(text.Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+		}
+
+		private static MyColor ToMyColor(Button button)
+		{
+			return new MyColor(button.BackColor.R, button.BackColor.G, button.BackColor.B);
+		}
+
+		private void okButton_Click(object sender, EventArgs e)
+		{
+			if (drawXText != null)
+			{
+				part.draw.X = Global.Atoi(drawXText.Text);
+				part.draw.Y = Global.Atoi(drawYText.Text);
+			}
+			if (drawPageText != null) part.drawPage = Global.Atoi(drawPageText.Text);
+			if (widthText != null)
+			{
+				part.width = Global.Atoi(widthText.Text);
+				part.height = Global.Atoi(heightText.Text);
+			}
+			if (filenameText != null) part.filename = filenameText.Text;
+			if (customText != null) part.customText = customText.Text;
+			if (canIDText != null) part.canID = ParseHex(canIDText.Text, part.canID);
+			if (canMaskText != null) part.canMask = ParseHex(canMaskText.Text, part.canMask);
+			if (constantText != null) part.constant = Global.Atoi(constantText.Text);
+			if (timerText != null) part.timer = Global.Atoi(timerText.Text);
+			if (imageCombo != null) part.image = imageCombo.SelectedIndex <= 0 ? "" : (string)imageCombo.SelectedItem;
+			if (colorButton != null)
+			{
+				part.color = ToMyColor(colorButton);
+				part.background = ToMyColor(backgroundButton);
+			}
+			if (transparentCheck != null) part.transparent = transparentCheck.Checked;
+			if (padZerosCheck != null) part.padZeros = padZerosCheck.Checked;
+			if (disableOverflowCheck != null) part.disableOverflow = disableOverflowCheck.Checked;
+			if (tenthsCheck != null) part.tenths = tenthsCheck.Checked;
+			if (verticalCheck != null) part.vertical = verticalCheck.Checked;
+			if (fontCombo != null) part.font = (DisplayFont)fontCombo.SelectedIndex;
+			if (decimalText != null) part.decimalPos = Global.Atoi(decimalText.Text);
+			if (part.isDisplayElement)
+			{
+				design.BoundDrawPosition(part);
+				design.pageChanged = true;
+			}
+		}
+
+		private void colorButton_Click(object sender, EventArgs e)
+		{
+			Button button = (Button)sender;
+			ColorDialog colorDialog = new ColorDialog();
+			colorDialog.Color = button.BackColor;
+			if (colorDialog.ShowDialog() == DialogResult.OK)
+			{
+				button.BackColor = colorDialog.Color;
+			}
+		}
+
+		private void browseButton_Click(object sender, EventArgs e)
+		{
+			ImageBrowserForm browser = new ImageBrowserForm();
+			browser.acceptImage = Library.imageCollection[Math.Max(0, imageCombo.SelectedIndex)];
+			if (browser.ShowDialog() == DialogResult.OK && browser.acceptImage != null)
+			{
+				imageCombo.SelectedIndex = Library.imageCollection.IndexOf(browser.acceptImage);
+			}
+		}
+	}
+}
