@@ -98,6 +98,7 @@ namespace CANcreate
 
 				CanLogMessage newCanLogMessage = new CanLogMessage();
 				TCLightMsg tcLightMsg = new TCLightMsg();
+				tcLightMsg.Port = 1;
 
 				newCanLogMessage.timeMS = Global.Atof(fields[0]);
 				tcLightMsg.ID = Global.Hextoi(fields[1]);
@@ -185,7 +186,6 @@ namespace CANcreate
 			ellapsedTime += stopwatch.ElapsedMilliseconds;
 			stopwatch.Restart();
 
-			TCLightMsg msg = new TCLightMsg();
 			do
 			{
 				CanLogMessage canLogMessage = messageList[currentMessage];
@@ -194,6 +194,8 @@ namespace CANcreate
 				{
 					break;
 				}
+
+				TCLightMsg msg = new TCLightMsg();
 
 				msg.ID = canLogMessage.message.ID;
 				msg.Len = canLogMessage.message.Len;
@@ -228,6 +230,7 @@ namespace CANcreate
 					stepForward--;
 					if (stepForward <= 0)
 					{
+						currentMessage++;
 						break;
 					}
 				}

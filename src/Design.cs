@@ -2028,8 +2028,8 @@ namespace CANcreate
             Parse.WriteBoolean("PublishImages", publishImages, true);
             Parse.WriteBoolean("PublishCodeScript", publishCodeScript, false);
             Parse.WriteBoolean("PublishCombined", publishCombined, false);
-            Parse.WriteInt32("DisplayWidth", displayWidth, 0);
-            Parse.WriteInt32("DisplayHeight", displayHeight, 0);
+            Parse.WriteInt32("DisplayWidth", displayWidth, 320);
+            Parse.WriteInt32("DisplayHeight", displayHeight, 240);
             Parse.WriteString("DisplayModule", displayModule, "516CAND");
             Parse.WriteString("ConnectAddress", connectAddress, "1.2.3.4");
             Parse.WriteBoolean("AllowLowerCase", allowLowerCase, false);
@@ -2443,6 +2443,7 @@ namespace CANcreate
                 if (!wire1.hasLabel) continue;
                 if (wire.label != wire1.label) continue;
                 MergeWires(wire, wire1);
+                anyDone = true;
             }
             return anyDone;
         }

@@ -1225,9 +1225,8 @@ namespace CANcreate
 				return Save(false, true);
 			}
 
-			// Cancelling the dialog still returns true, so a close that asked for a save goes
-			// ahead without saving.
-			return true;
+			// Cancelling the dialog returns false, so a close that asked for a save is cancelled.
+			return false;
 		}
 
 		public void PublishDesign()
@@ -1528,7 +1527,7 @@ namespace CANcreate
 				return;
 
 			int displayX, displayY;
-			if (useMouse)
+			if (useMouse && mouseEvent != null)
 			{
 				displayX = mouseEvent.X - AutoScrollPosition.X;
 				displayY = mouseEvent.Y - AutoScrollPosition.Y;
@@ -1567,7 +1566,7 @@ namespace CANcreate
 				return;
 
 			int displayX, displayY;
-			if (useMouse)
+			if (useMouse && mouseEvent != null)
 			{
 				displayX = mouseEvent.X - AutoScrollPosition.X;
 				displayY = mouseEvent.Y - AutoScrollPosition.Y;
@@ -1605,6 +1604,7 @@ namespace CANcreate
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			//We catch the mouse wheel instead of passing it to the panel window.
+			mouseEvent = e;
 
 			if (e.Delta > 0)
 			{

@@ -56,6 +56,7 @@ namespace CANcreate
 
 			AddEditorMenus();
 			AddSimulateMenus();
+			AddScriptMenus();
 			AddCanMenus();
 			AddModuleMenus();
 			AddProductionMenus();
@@ -68,6 +69,7 @@ namespace CANcreate
 
 		partial void AddEditorMenus();
 		partial void AddSimulateMenus();
+		partial void AddScriptMenus();
 		partial void AddCanMenus();
 		partial void AddModuleMenus();
 		partial void AddProductionMenus();

@@ -432,11 +432,10 @@ namespace CANcreate
 					NewMessageForm message = new NewMessageForm();
 					message.Text = "Edit Message";
 					message.message = details;
-					// The dialog edits the existing details object. On OK it is passed to
-					// AddUserMessage, which adds that same object to the list again.
+					// The dialog edits the existing details object, which stays in the list.
 					if (message.ShowDialog(this) == DialogResult.OK)
 					{
-						AddUserMessage(message.message, messageList, listView);
+						details.Timer.Restart();
 						updated = true;
 					}
 				}

@@ -292,7 +292,7 @@ namespace CANcreate
             buffer[0] = 0x43;
             Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
             AddMessage("");
-            AddMessageAndLog("Touch screen verification command sent.");
+            AddMessageAndLog("Open set clock command sent.");
         }
 
         private void testUsbButton_Click(object sender, EventArgs e)

@@ -429,7 +429,7 @@ namespace CANcreate
             // identifier it refers to.
             if (msg.Data[1] == 0x7F)
             {
-              AddMessage("Negative response writing ID {1:X3} to {0:X3}.", ID, responseAddress);
+              AddMessage("Negative response writing ID {0:X3} to {1:X3}.", ID, responseAddress);
               sw.Stop();
               return;
             }
@@ -483,7 +483,7 @@ namespace CANcreate
 
             if (msg.Data[1] == 0x7F)
             {
-              AddMessage("Negative response reading ID {1:X3} from {0:X3}.", ID, responseAddress);
+              AddMessage("Negative response reading ID {0:X3} from {1:X3}.", ID, responseAddress);
               sw.Stop();
               return;
             }
@@ -543,7 +543,7 @@ namespace CANcreate
 
             if (msg.Data[1] == 0x7F)
             {
-              AddMessage("Negative response reading ID {1:X3} from {0:X3}.", ID, responseAddress);
+              AddMessage("Negative response reading ID {0:X3} from {1:X3}.", ID, responseAddress);
               sw.Stop();
               return false;
             }

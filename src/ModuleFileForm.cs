@@ -534,7 +534,7 @@ namespace CANcreate
 
             if ( SendFileCommand( data ) == false )
             {
-                AddMessage( "No response sending disable command." );
+                AddMessage( "No response sending {0} command.", state ? "enable" : "disable" );
                 return false;
             }
 

@@ -112,9 +112,9 @@ namespace CANcreate
                 ProcessFastPacket(msg);
             else if ((msg.ID & 0x03FFFF00) == 0x01F01600)
                 ProcessFastPacket(msg);
-            else if ((msg.ID & 0x03FFFF00) == 0x01EE0000)
+            else if ((msg.ID & 0x03FF0000) == 0x01EE0000)
                 ProcessFastPacket(msg);
-            else if ((msg.ID & 0x03FFFF00) == 0x01ED0000)
+            else if ((msg.ID & 0x03FF0000) == 0x01ED0000)
                 ProcessFastPacket(msg);
             else if ((msg.ID & 0x03FF0000) == 0x00E80000)
                 ProcessAcknowlegment(msg);

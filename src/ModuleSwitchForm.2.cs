@@ -806,9 +806,8 @@ namespace CANcreate
 		private void disableDemoButton_Click(object sender, EventArgs e)
 		{
 			AddMessage("");
-			// A write that returns 0 is reported as no response. Any other result, including a
-			// negative one, is reported as success.
-			if (CAN.WriteRegister(5, 1u) == 0)
+			// Only a write that returns 1 is reported as success.
+			if (CAN.WriteRegister(5, 1u) != 1)
 			{
 				AddMessage("Warning: No response from disable demo mode command!");
 			}

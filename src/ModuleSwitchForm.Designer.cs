@@ -2043,6 +2043,7 @@ namespace CANcreate
             this.relayCheckBox13.TabIndex = 65;
             this.relayCheckBox13.Text = "Relay #13";
             this.relayCheckBox13.UseVisualStyleBackColor = true;
+            this.relayCheckBox13.CheckedChanged += new System.EventHandler(this.relayCheckBox_CheckedChanged);
             // 
             // relayCheckBox14
             // 
@@ -2054,6 +2055,7 @@ namespace CANcreate
             this.relayCheckBox14.TabIndex = 68;
             this.relayCheckBox14.Text = "Relay #14";
             this.relayCheckBox14.UseVisualStyleBackColor = true;
+            this.relayCheckBox14.CheckedChanged += new System.EventHandler(this.relayCheckBox_CheckedChanged);
             // 
             // relayCheckBox15
             // 
@@ -2065,6 +2067,7 @@ namespace CANcreate
             this.relayCheckBox15.TabIndex = 71;
             this.relayCheckBox15.Text = "Relay #15";
             this.relayCheckBox15.UseVisualStyleBackColor = true;
+            this.relayCheckBox15.CheckedChanged += new System.EventHandler(this.relayCheckBox_CheckedChanged);
             // 
             // relayCheckBox16
             // 
@@ -2076,6 +2079,7 @@ namespace CANcreate
             this.relayCheckBox16.TabIndex = 74;
             this.relayCheckBox16.Text = "Relay #16";
             this.relayCheckBox16.UseVisualStyleBackColor = true;
+            this.relayCheckBox16.CheckedChanged += new System.EventHandler(this.relayCheckBox_CheckedChanged);
             // 
             // label9
             // 

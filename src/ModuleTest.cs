@@ -755,7 +755,7 @@ namespace CANcreate
 
         private uint GetOutputDriveSetting()
         {
-            if (step < 0 || step > 12)
+            if (step < 1 || step > 12)
                 return 0;
             // Steps 1-6 and 7-12 drive the same output, because the short test needs it switched
             // on. For example, step 8 gives (8 - 1) % 6 = 1, which is bit 1, output 2.

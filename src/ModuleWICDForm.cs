@@ -177,7 +177,7 @@ namespace CANcreate
                     if(moduleID == ModuleID.WICD568)
                     {
                         // Is this a high speed module?  Only required for WICD568, since WCBI577 is ALWAYS high speed.
-                        if(msg.Data[1] >= 1 && msg.Data[2] >= 3)
+                        if(msg.Data[1] > 1 || (msg.Data[1] == 1 && msg.Data[2] >= 3))
                         {
                             SetHighSpeedMode(true);
                         }

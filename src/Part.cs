@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -336,7 +337,7 @@ namespace CANcreate
 
 			if (isSelected)
 			{
-				Render.DrawBorder(position.X - 4, position.Y - 4, width + 9, height + 9,
+				Render.DrawBorder(position.X - 8, position.Y - 8, width + 17, height + 17,
 					selection == Selection.Primary ? MyColor.Yellow : MyColor.Magenta, Tex.selector);
 			}
 		}
@@ -378,7 +379,9 @@ namespace CANcreate
 
 			Position size = (rotation & 1) != 0 ? new Position(height, width) : new Position(width, height);
 			MyColor lineColor = new MyColor(0, 0, 0, color.A);
-			Render.DrawBox(position, position + size, lineColor, 1);
+			// Lines keep one screen pixel however far the view is zoomed out.
+			int lineWidth = Render.activeDrawDesign == null ? 1 : Math.Max(1, (int)(1 / Render.activeDrawDesign.zoomLevel));
+			Render.DrawBox(position, position + size, lineColor, lineWidth);
 			if (basePart.showName)
 			{
 				Render.DrawString(DisplayFont.Small, basePart.name,

@@ -73,7 +73,7 @@ namespace CANcreate
 			Label label = new Label();
 			label.Text = text;
 			label.Location = new Point(12, top + 3);
-			label.Size = new Size(110, 13);
+			label.AutoSize = true;
 			control.Location = new Point(128, top);
 			if (!(control is CheckBox || control is Button)) control.Width = form.ClientSize.Width - 140;
 			form.Controls.Add(label);
@@ -114,7 +114,7 @@ namespace CANcreate
 				drawXText = AddText("Display X:", part.draw.X.ToString());
 				drawYText = AddText("Display Y:", part.draw.Y.ToString());
 			}
-			if (basePart.enablePage) drawPageText = AddText("Display page (0 = all):", part.drawPage.ToString());
+			if (basePart.enablePage) drawPageText = AddText("Display page:", part.drawPage.ToString());
 			if (basePart.displayElement)
 			{
 				widthText = AddText("Width:", part.width.ToString());

@@ -146,6 +146,9 @@ namespace CANcreate
 
             buffer[j] = rxMsg.Data[1 + i];
           }
+
+          // Bit 0 marks the last segment, which can fill the buffer exactly (a multiple of 7 bytes).
+          if ((rxMsg.Data[0] & 0b00000001) != 0) return Result.Success;
         }
 
         // Requests the next segment with the toggle bit flipped on each request, starting clear.

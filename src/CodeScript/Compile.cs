@@ -819,6 +819,7 @@ namespace CodeScript
                     statement.type == StatementType.ElseIf ||
                     statement.type == StatementType.While ||
                     statement.type == StatementType.DoWhile ||
+                    statement.type == StatementType.ForCond ||
                     statement.type == StatementType.Switch)
                     lastToken = false;
 

@@ -405,7 +405,6 @@ namespace CodeScript
             if (standardMethod || libraryMethod)
                 return true;
 
-            Results.ShowOutputDebug("Compiling {0}", this);
             if (!CompileGroup(rootGroup))
                 return false;
             bytecode.Add((byte)OpCode.Ret);

@@ -252,8 +252,9 @@ namespace CodeScript
                 c = input[i];
 
                 // A newline is seen first here and again when it is skipped as whitespace; setting
-                // the end to 0 lets that later increment bring the column back to 1.
-                if (c == '\n')
+                // the end to 0 lets that later increment bring the column back to 1. A token ending at
+                // the newline sees it twice, so it counts only once it is consumed.
+                if (c == '\n' && (current == "" || type == TokenType.String))
                 {
                     token_line_end = 0;
                     token_column = 1;

@@ -23,7 +23,7 @@ namespace CANcreate
         public ModuleBatchForm()
         {
             Text = "Batch Modules";
-            ClientSize = new Size(1000, 400);
+            ClientSize = new Size(1160, 400);
 
             Button clearButton = new Button();
             clearButton.Text = "Clear";
@@ -31,7 +31,7 @@ namespace CANcreate
             clearButton.Click += delegate { listView.Items.Clear(); moduleList.Clear(); firstHeard.Clear(); };
 
             listView.Location = new Point(10, 42);
-            listView.Size = new Size(980, 348);
+            listView.Size = new Size(1140, 348);
             listView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             listView.View = View.Details;
             listView.FullRowSelect = true;

@@ -62,6 +62,9 @@ namespace CANcreate
         {
             ScriptBrowseForm form = new ScriptBrowseForm();
             form.programForm = this;
+            // The browser is 762 high until its Shown handler shrinks it; centred on this smaller
+            // window its top would be off screen.
+            form.StartPosition = FormStartPosition.CenterScreen;
             form.manualMode = manualMode;
             form.logCustomerPartNumber = logCustomerPartNumber;
             form.useAlternateFirmware = useAlternateFirmware;
