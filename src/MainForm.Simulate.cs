@@ -25,6 +25,7 @@ namespace CANcreate
 
 			simulatorTimer.Interval = 50;
 			simulatorTimer.Tick += simulatorTimer_Tick;
+			simulatorTimer.Start();
 			UpdateSimulatorStatus();
 		}
 
@@ -51,11 +52,9 @@ namespace CANcreate
 			{
 				DocFormCommand(d => { if (!d.designRouted) d.RouteDesign(false); });
 				Simulator.Init();
-				simulatorTimer.Start();
 			}
 			else
 			{
-				simulatorTimer.Stop();
 				DocFormCommand(d => d.Draw());
 			}
 			UpdateSimulatorStatus();
@@ -76,6 +75,11 @@ namespace CANcreate
 
 		void simulatorTimer_Tick(object sender, EventArgs e)
 		{
+			// The design window's hover text clears the status when the mouse leaves a wire.
+			if (statusBarSimulator.Text == "")
+				UpdateSimulatorStatus();
+			if (!Simulator.active)
+				return;
 			if (Simulator.paused)
 			{
 				// Time does not run while paused.
@@ -84,9 +88,6 @@ namespace CANcreate
 			}
 			Simulator.StepMainForm();
 			DocFormCommand(d => d.Simulate());
-			// The design window's hover text clears the status when the mouse leaves a wire.
-			if (statusBarSimulator.Text == "")
-				UpdateSimulatorStatus();
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace CANcreate
 {
 	/// <summary>
 	/// Edits a placed part: only the fields its base part's Enable flags allow, plus the size of
-	/// display elements.
+	/// display elements and images.
 	/// </summary>
 	internal class PartProperties : Form
 	{
@@ -115,7 +115,7 @@ namespace CANcreate
 				drawYText = AddText("Display Y:", part.draw.Y.ToString());
 			}
 			if (basePart.enablePage) drawPageText = AddText("Display page:", part.drawPage.ToString());
-			if (basePart.displayElement)
+			if (basePart.displayElement || basePart.enableImage)
 			{
 				widthText = AddText("Width:", part.width.ToString());
 				heightText = AddText("Height:", part.height.ToString());

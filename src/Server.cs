@@ -77,6 +77,7 @@ namespace CANcreate
             {
                 ErrorForm.AddMessage("Unable to listen for connections:");
                 ErrorForm.AddMessage(e.Message);
+                shutdownComplete = true;
                 return;
             }
 

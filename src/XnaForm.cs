@@ -18,6 +18,13 @@ namespace CANcreate
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.Opaque, true);
 		}
 
+		// Mono leaves no control focused after a modal dialog closes; a click takes the keys back.
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			Focus();
+			base.OnMouseDown(e);
+		}
+
 		public bool BeginDraw()
 		{
 			try

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -13,14 +14,14 @@ namespace CANcreate.Tests
 	/// <summary>The virtual bus with its stand-in module, started once for the CAN tests.</summary>
 	public class CanBusFixture : IDisposable
 	{
-		public const int busPort = 42381;
 		public CanBus.Bus bus;
 
 		public CanBusFixture()
 		{
-			Environment.SetEnvironmentVariable("CANBUS_PORT", busPort.ToString());
-			bus = new CanBus.Bus(busPort, new CanBus.Module());
+			// A free port of its own, so other tests and programs on this machine keep their bus.
+			bus = new CanBus.Bus(0, new CanBus.Module());
 			bus.Start();
+			Environment.SetEnvironmentVariable("CANBUS_PORT", bus.port.ToString());
 			if (ModuleInfo.Get(0x10) == null)
 			{
 				// ModuleInfo reads Content\Modules.xml from the working folder, as beside the program.
@@ -142,20 +143,23 @@ namespace CANcreate.Tests
 		public void ServerRelaysATcpLineAndSendsTheReplyBack()
 		{
 			Assert.Equal(1, CAN.WriteRegister(301, 0x11223344));
+			// The client is handed to the server as its listen thread does, on a free port, so
+			// another program holding port 42360 does not matter.
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
 			Server.Init();
 			try
 			{
-				using (TcpClient client = new TcpClient("127.0.0.1", Server.serverPort))
+				using (TcpClient client = new TcpClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
 				{
-					Stopwatch stopwatch = Stopwatch.StartNew();
-					while (!Server.anyConnection && stopwatch.ElapsedMilliseconds < 2000) Thread.Sleep(1);
-
+					Server.CreateClient(listener.AcceptTcpClient());
 					NetworkStream stream = client.GetStream();
 					byte[] line = Encoding.ASCII.GetBytes("T1FFFFFFF3A02D01\r\n");
 					stream.Write(line, 0, line.Length);
 
 					StringBuilder received = new StringBuilder();
-					while (!received.ToString().Contains("\r\n") && stopwatch.ElapsedMilliseconds < 3000)
+					Stopwatch stopwatch = Stopwatch.StartNew();
+					while (!received.ToString().Contains("\n") && stopwatch.ElapsedMilliseconds < 3000)
 					{
 						Server.Update();
 						while (stream.DataAvailable) received.Append((char)stream.ReadByte());
@@ -166,6 +170,7 @@ namespace CANcreate.Tests
 			finally
 			{
 				Server.Close();
+				listener.Stop();
 			}
 		}
 

@@ -168,10 +168,10 @@ namespace CANcreate.Tests
 				Click(form, "enableCommandButton_Click");
 				form.commandList.AddRange(new[] { "set ip address 10.1.2.3", "set ip localport 2000", "set wlan ssid Shop", "set wlan auth 2", "get ip", "get wlan" });
 
-				Assert.True(WaitFor(() => Get<TextBox>(form, "ssidTextBox").Text == "Shop", 5000));
+				Assert.True(WaitFor(() => (string)Get<ComboBox>(form, "authComboBox").SelectedItem == "WPA2", 5000));
 				Assert.Equal("10.1.2.3", Get<TextBox>(form, "ipAddressTextBox").Text);
 				Assert.Equal("2000", Get<TextBox>(form, "portTextBox").Text);
-				Assert.Equal("WPA2", Get<ComboBox>(form, "authComboBox").SelectedItem);
+				Assert.Equal("Shop", Get<TextBox>(form, "ssidTextBox").Text);
 				Assert.True(Get<CheckBox>(form, "commandMode").Checked);
 				Assert.Contains("568WICD Responded: v1.3", Lines(form));
 				// Firmware 1.3 is a high speed module.

@@ -61,7 +61,7 @@ namespace CanBus
 	}
 
 	/// <summary>
-	/// Listens on 127.0.0.1:port. Each frame an adapter sends goes to every other adapter and to the
+	/// Listens on 127.0.0.1:port (0: a free port, set in port on Start). Each frame an adapter sends goes to every other adapter and to the
 	/// module; what the module sends goes to every adapter.
 	/// </summary>
 	public class Bus
@@ -75,7 +75,7 @@ namespace CanBus
 		TcpListener listener;
 		List<Link> links = new List<Link>();
 		public readonly Module module;
-		public readonly int port;
+		public int port;
 		public bool log;
 
 		public Bus(int port, Module module)
@@ -89,6 +89,7 @@ namespace CanBus
 		{
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
+			port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			Thread thread = new Thread(AcceptLoop);
 			thread.IsBackground = true;
 			thread.Start();
