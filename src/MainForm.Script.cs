@@ -10,7 +10,7 @@ namespace CANcreate
 		{
 			designMenu.DropDownItems.Add(new ToolStripSeparator());
 			designMenu.DropDownItems.Add("Code &Script...", null, delegate { DocFormCommand(d => d.ShowCodeScript(-1, -1)); });
-			designMenu.DropDownItems.Add(new ToolStripMenuItem("&Compile", null, delegate { DocFormCommand(d => d.CompileCode()); }, Keys.F7));
+			designMenu.DropDownItems.Add(Item("&Compile", Keys.F7, delegate { DocFormCommand(d => d.CompileCode()); }));
 			designMenu.DropDownItems.Add("Code &Memory...", null, delegate { DocFormCommand(d => d.ShowCodeMemory()); });
 
 			simulateMenu.DropDownItems.Add(new ToolStripSeparator());

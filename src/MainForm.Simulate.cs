@@ -17,8 +17,10 @@ namespace CANcreate
 			designMenu.DropDownItems.Add("&Publish...", null, delegate { DocFormCommand(d => d.PublishDesign()); });
 			designMenu.DropDownItems.Add("&Messages...", null, delegate { DocFormCommand(d => d.OpenDesignMessageForm()); });
 
-			simulateStartItem = new ToolStripMenuItem("&Start", null, delegate { StartStopSimulator(); }, Keys.F5);
-			simulatePauseItem = new ToolStripMenuItem("&Pause", null, delegate { PauseSimulator(); }, Keys.F6);
+			simulateStartItem = new ToolStripMenuItem("&Start", null, delegate { StartStopSimulator(); });
+			simulateStartItem.ShortcutKeys = Keys.F5;
+			simulatePauseItem = new ToolStripMenuItem("&Pause", null, delegate { PauseSimulator(); });
+			simulatePauseItem.ShortcutKeys = Keys.F6;
 			simulateMenu.DropDownItems.Add(simulateStartItem);
 			simulateMenu.DropDownItems.Add(simulatePauseItem);
 			simulateMenu.DropDownItems.Add("&Reset", null, delegate { DocFormCommand(d => d.ResetSimulator()); });

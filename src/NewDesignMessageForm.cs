@@ -96,9 +96,19 @@ namespace CANcreate
 			UpdateDataBoxes();
 		}
 
+		/// <summary>The number typed in the box: Mono may leave it uncommitted when the focus goes to another box.</summary>
+		static int Number(NumericUpDown box)
+		{
+			decimal value;
+			if (decimal.TryParse(box.Text, out value))
+				box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(value)));
+			return (int)box.Value;
+		}
+
 		void okButton_Click(object sender, EventArgs e)
 		{
 			uint id, mask;
+			int len = Number(lenBox);
 			byte[] data = (byte[])acceptMessage.Data.Clone();
 			if (!uint.TryParse(idBox.Text, NumberStyles.HexNumber, null, out id) || id > 0x1FFFFFFF)
 			{
@@ -110,7 +120,7 @@ namespace CANcreate
 				MessageBox.Show(this, "The mask must be a hex number up to 1FFFFFFF.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			for (int i = 0; i < lenBox.Value; i++)
+			for (int i = 0; i < len; i++)
 			{
 				if (!byte.TryParse(dataBoxes[i].Text, NumberStyles.HexNumber, null, out data[i]))
 				{
@@ -122,10 +132,10 @@ namespace CANcreate
 			acceptMessage.Type = (DesignMessageType)typeBox.SelectedItem;
 			acceptMessage.ID = id;
 			acceptMessage.Mask = mask;
-			acceptMessage.Len = (int)lenBox.Value;
+			acceptMessage.Len = len;
 			acceptMessage.Data = data;
-			acceptMessage.Period = (int)periodBox.Value;
-			acceptMessage.Count = (int)countBox.Value;
+			acceptMessage.Period = Number(periodBox);
+			acceptMessage.Count = Number(countBox);
 			DialogResult = DialogResult.OK;
 		}
 	}

@@ -75,6 +75,15 @@ namespace CANcreate
 			unitsBox.Text = acceptValue.Units;
 		}
 
+		/// <summary>The number typed in the box: Mono may leave it uncommitted when the focus goes to another box.</summary>
+		static int Number(NumericUpDown box)
+		{
+			decimal value;
+			if (decimal.TryParse(box.Text, out value))
+				box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(value)));
+			return (int)box.Value;
+		}
+
 		void okButton_Click(object sender, EventArgs e)
 		{
 			float offset, scale;
@@ -90,8 +99,8 @@ namespace CANcreate
 			}
 
 			acceptValue.Label = labelBox.Text.Trim();
-			acceptValue.BitOffset = (int)bitOffsetBox.Value;
-			acceptValue.BitCount = (int)bitCountBox.Value;
+			acceptValue.BitOffset = Number(bitOffsetBox);
+			acceptValue.BitCount = Number(bitCountBox);
 			acceptValue.BigEndian = bigEndianBox.Checked;
 			acceptValue.Offset = offset;
 			acceptValue.Scale = scale;

@@ -13,7 +13,6 @@ namespace CANcreate.Tests
 	/// <summary>The virtual bus with the stand-in module, and the program connected to it.</summary>
 	public class ModuleWindowBus : IDisposable
 	{
-		public const int port = 42387;
 		public readonly CanBus.Module module = new CanBus.Module();
 		readonly CanBus.Bus bus;
 
@@ -22,9 +21,10 @@ namespace CANcreate.Tests
 			Settings.registryKey = @"Software\CANcreate.Tests";
 			Settings.Init();
 			Settings.logFileName = Path.Combine(Path.GetTempPath(), "CANcreate.Tests.Log.txt");
-			Environment.SetEnvironmentVariable("CANBUS_PORT", port.ToString());
-			bus = new CanBus.Bus(port, module);
+			// A free port of its own, so other tests and programs on this machine keep their bus.
+			bus = new CanBus.Bus(0, module);
 			bus.Start();
+			Environment.SetEnvironmentVariable("CANBUS_PORT", bus.port.ToString());
 			Connect.Close(false);
 			Assert.True(Connect.Init());
 		}
@@ -159,7 +159,7 @@ namespace CANcreate.Tests
 		public void WicdEntersCommandModeAndParsesTheSettingsItReadsBack()
 		{
 			module.moduleID = (int)ModuleID.WICD568;
-			module.minor = 3;
+			module.major = 2;
 			ModuleWICDForm form = Open(new ModuleWICDForm());
 			try
 			{
@@ -173,14 +173,14 @@ namespace CANcreate.Tests
 				Assert.Equal("2000", Get<TextBox>(form, "portTextBox").Text);
 				Assert.Equal("Shop", Get<TextBox>(form, "ssidTextBox").Text);
 				Assert.True(Get<CheckBox>(form, "commandMode").Checked);
-				Assert.Contains("568WICD Responded: v1.3", Lines(form));
-				// Firmware 1.3 is a high speed module.
+				Assert.Contains("568WICD Responded: v2.0", Lines(form));
+				// Firmware 1.3 and later (2.0 here) is a high speed module.
 				Assert.True(Get<Button>(form, "setBaud500").Enabled);
 			}
 			finally
 			{
 				form.Close();
-				module.minor = 0;
+				module.major = 1;
 			}
 		}
 

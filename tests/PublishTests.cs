@@ -139,6 +139,26 @@ namespace CANcreate.Tests
 		}
 
 		[Fact]
+		public void PublishedImagesAreScaledAndWrittenByTheirExtension()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "PublishTests");
+			Directory.CreateDirectory(folder);
+			MyImage image = new MyImage();
+			image.filename = Path.Combine(folder, "source.png");
+			using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(4, 2))
+				source.Save(image.filename, System.Drawing.Imaging.ImageFormat.Png);
+
+			foreach (string name in new[] { "A.BMP", "A.BMT", "A.PNG" })
+			{
+				Assert.True(Library.SaveBitmapImage(image, Path.Combine(folder, name), name.EndsWith("T"), 8, 4));
+				byte[] bytes = File.ReadAllBytes(Path.Combine(folder, name));
+				Assert.Equal(name.EndsWith("PNG") ? 0x89 : (byte)'B', bytes[0]);
+				using (System.Drawing.Image written = System.Drawing.Image.FromFile(Path.Combine(folder, name)))
+					Assert.Equal(new System.Drawing.Size(8, 4), written.Size);
+			}
+		}
+
+		[Fact]
 		public void GeneratedMessageCodeCompiles()
 		{
 			Design design = new Design();
