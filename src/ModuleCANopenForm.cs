@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Reads and writes a CANopen node's dictionary objects over SDO.</summary>
-	class ModuleCANopenForm : Form
+	class ModuleCANopenForm : DialogForm
 	{
 		NumericUpDown nodeBox = new NumericUpDown();
 		TextBox indexBox = new TextBox();
@@ -18,6 +18,8 @@ namespace CANcreate
 		public ModuleCANopenForm()
 		{
 			Text = "CANopen";
+			FormBorderStyle = FormBorderStyle.Sizable;
+			MaximizeBox = MinimizeBox = true;
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterScreen;
 			ClientSize = new Size(560, 360);
@@ -26,10 +28,10 @@ namespace CANcreate
 			nodeBox.Maximum = 127;
 			indexBox.Text = "1000";
 			subIndexBox.Text = "0";
-			AddRow(0, "Node:", nodeBox, 60);
-			AddRow(1, "Index (hex):", indexBox, 60);
-			AddRow(2, "Subindex (hex):", subIndexBox, 60);
-			AddRow(3, "Data (hex):", dataBox, 160);
+			AddRow(0, "Node:", nodeBox, 60, 100);
+			AddRow(1, "Index (hex):", indexBox, 60, 100);
+			AddRow(2, "Subindex (hex):", subIndexBox, 60, 100);
+			AddRow(3, "Data (hex):", dataBox, 160, 100);
 
 			Button readButton = new Button();
 			readButton.Text = "Read";
@@ -56,16 +58,6 @@ namespace CANcreate
 
 			Controls.AddRange(new Control[] { readButton, writeButton, statusLabel, resultListView });
 			AcceptButton = readButton;
-		}
-
-		void AddRow(int row, string text, Control control, int width)
-		{
-			Label label = new Label();
-			label.Text = text;
-			label.SetBounds(12, 15 + row * 28, 100, 20);
-			control.SetBounds(115, 12 + row * 28, width, 20);
-			Controls.Add(label);
-			Controls.Add(control);
 		}
 
 		protected override void OnShown(EventArgs e)

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Edits a design message in place.</summary>
-	class NewDesignMessageForm : Form
+	class NewDesignMessageForm : DialogForm
 	{
 		public DesignMessage acceptMessage;
 
@@ -21,10 +21,6 @@ namespace CANcreate
 		public NewDesignMessageForm()
 		{
 			Text = "Design Message";
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			StartPosition = FormStartPosition.CenterParent;
 			ClientSize = new Size(380, 250);
 
 			typeBox.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -38,42 +34,10 @@ namespace CANcreate
 			AddRow(1, "ID (hex):", idBox, 120);
 			AddRow(2, "Mask (hex):", maskBox, 120);
 			AddRow(3, "Length:", lenBox, 60);
-			Label dataLabel = new Label();
-			dataLabel.Text = "Data (hex):";
-			dataLabel.SetBounds(12, 15 + 4 * 28, 80, 20);
-			Controls.Add(dataLabel);
-			for (int i = 0; i < 8; i++)
-			{
-				dataBoxes[i] = new TextBox();
-				dataBoxes[i].MaxLength = 2;
-				dataBoxes[i].SetBounds(95 + i * 34, 12 + 4 * 28, 30, 20);
-				Controls.Add(dataBoxes[i]);
-			}
+			AddDataRow(4, dataBoxes);
 			AddRow(5, "Period (ms):", periodBox, 90);
 			AddRow(6, "Count:", countBox, 90);
-
-			Button okButton = new Button();
-			okButton.Text = "OK";
-			okButton.SetBounds(212, 214, 76, 26);
-			okButton.Click += okButton_Click;
-			Button cancelButton = new Button();
-			cancelButton.Text = "Cancel";
-			cancelButton.SetBounds(294, 214, 76, 26);
-			cancelButton.DialogResult = DialogResult.Cancel;
-			Controls.Add(okButton);
-			Controls.Add(cancelButton);
-			AcceptButton = okButton;
-			CancelButton = cancelButton;
-		}
-
-		void AddRow(int row, string text, Control control, int width)
-		{
-			Label label = new Label();
-			label.Text = text;
-			label.SetBounds(12, 15 + row * 28, 80, 20);
-			control.SetBounds(95, 12 + row * 28, width, 20);
-			Controls.Add(label);
-			Controls.Add(control);
+			AddOkCancel(214, 76, 26, DialogResult.None).Click += okButton_Click;
 		}
 
 		void UpdateDataBoxes()
@@ -96,15 +60,6 @@ namespace CANcreate
 			UpdateDataBoxes();
 		}
 
-		/// <summary>The number typed in the box: Mono may leave it uncommitted when the focus goes to another box.</summary>
-		static int Number(NumericUpDown box)
-		{
-			decimal value;
-			if (decimal.TryParse(box.Text, out value))
-				box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(value)));
-			return (int)box.Value;
-		}
-
 		void okButton_Click(object sender, EventArgs e)
 		{
 			uint id, mask;
@@ -120,14 +75,8 @@ namespace CANcreate
 				MessageBox.Show(this, "The mask must be a hex number up to 1FFFFFFF.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			for (int i = 0; i < len; i++)
-			{
-				if (!byte.TryParse(dataBoxes[i].Text, NumberStyles.HexNumber, null, out data[i]))
-				{
-					MessageBox.Show(this, string.Format("Data byte {0} must be a hex number up to FF.", i), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
-				}
-			}
+			if (!ReadData(dataBoxes, len, data))
+				return;
 
 			acceptMessage.Type = (DesignMessageType)typeBox.SelectedItem;
 			acceptMessage.ID = id;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Edits a design message's value in place.</summary>
-	class NewDesignValueForm : Form
+	class NewDesignValueForm : DialogForm
 	{
 		public DesignValue acceptValue;
 
@@ -20,10 +20,6 @@ namespace CANcreate
 		public NewDesignValueForm()
 		{
 			Text = "Design Value";
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			StartPosition = FormStartPosition.CenterParent;
 			ClientSize = new Size(300, 250);
 
 			bitOffsetBox.Maximum = 63;
@@ -38,29 +34,7 @@ namespace CANcreate
 			AddRow(4, "Offset:", offsetBox, 90);
 			AddRow(5, "Scale:", scaleBox, 90);
 			AddRow(6, "Units:", unitsBox, 90);
-
-			Button okButton = new Button();
-			okButton.Text = "OK";
-			okButton.SetBounds(132, 214, 76, 26);
-			okButton.Click += okButton_Click;
-			Button cancelButton = new Button();
-			cancelButton.Text = "Cancel";
-			cancelButton.SetBounds(214, 214, 76, 26);
-			cancelButton.DialogResult = DialogResult.Cancel;
-			Controls.Add(okButton);
-			Controls.Add(cancelButton);
-			AcceptButton = okButton;
-			CancelButton = cancelButton;
-		}
-
-		void AddRow(int row, string text, Control control, int width)
-		{
-			Label label = new Label();
-			label.Text = text;
-			label.SetBounds(12, 15 + row * 28, 80, 20);
-			control.SetBounds(95, 12 + row * 28, width, 20);
-			Controls.Add(label);
-			Controls.Add(control);
+			AddOkCancel(214, 76, 26, DialogResult.None).Click += okButton_Click;
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -73,15 +47,6 @@ namespace CANcreate
 			offsetBox.Text = acceptValue.Offset.ToString();
 			scaleBox.Text = acceptValue.Scale.ToString();
 			unitsBox.Text = acceptValue.Units;
-		}
-
-		/// <summary>The number typed in the box: Mono may leave it uncommitted when the focus goes to another box.</summary>
-		static int Number(NumericUpDown box)
-		{
-			decimal value;
-			if (decimal.TryParse(box.Text, out value))
-				box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(value)));
-			return (int)box.Value;
 		}
 
 		void okButton_Click(object sender, EventArgs e)

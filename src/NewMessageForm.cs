@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Edits a raw message of the message window: a new one when message is null, else in place.</summary>
-	class NewMessageForm : Form
+	class NewMessageForm : DialogForm
 	{
 		public MessageDetails message;
 
@@ -19,11 +19,7 @@ namespace CANcreate
 
 		public NewMessageForm()
 		{
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
 			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
 			ClientSize = new Size(380, 222);
 
 			typeBox.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -39,41 +35,9 @@ namespace CANcreate
 			AddRow(1, "Source:", sourceBox, 120);
 			AddRow(2, "ID (hex):", idBox, 120);
 			AddRow(3, "Length:", lenBox, 60);
-			Label dataLabel = new Label();
-			dataLabel.Text = "Data (hex):";
-			dataLabel.SetBounds(12, 15 + 4 * 28, 80, 20);
-			Controls.Add(dataLabel);
-			for (int i = 0; i < 8; i++)
-			{
-				dataBoxes[i] = new TextBox();
-				dataBoxes[i].MaxLength = 2;
-				dataBoxes[i].SetBounds(95 + i * 34, 12 + 4 * 28, 30, 20);
-				Controls.Add(dataBoxes[i]);
-			}
+			AddDataRow(4, dataBoxes);
 			AddRow(5, "Period (ms):", periodBox, 90);
-
-			Button okButton = new Button();
-			okButton.Text = "OK";
-			okButton.SetBounds(212, 186, 76, 26);
-			okButton.Click += okButton_Click;
-			Button cancelButton = new Button();
-			cancelButton.Text = "Cancel";
-			cancelButton.SetBounds(294, 186, 76, 26);
-			cancelButton.DialogResult = DialogResult.Cancel;
-			Controls.Add(okButton);
-			Controls.Add(cancelButton);
-			AcceptButton = okButton;
-			CancelButton = cancelButton;
-		}
-
-		void AddRow(int row, string text, Control control, int width)
-		{
-			Label label = new Label();
-			label.Text = text;
-			label.SetBounds(12, 15 + row * 28, 80, 20);
-			control.SetBounds(95, 12 + row * 28, width, 20);
-			Controls.Add(label);
-			Controls.Add(control);
+			AddOkCancel(186, 76, 26, DialogResult.None).Click += okButton_Click;
 		}
 
 		void UpdateDataBoxes()
@@ -109,14 +73,8 @@ namespace CANcreate
 				MessageBox.Show(this, string.Format("The ID must be a hex number up to {0:X}.", maxID), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			for (int i = 0; i < lenBox.Value; i++)
-			{
-				if (!byte.TryParse(dataBoxes[i].Text, NumberStyles.HexNumber, null, out data[i]))
-				{
-					MessageBox.Show(this, string.Format("Data byte {0} must be a hex number up to FF.", i), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
-				}
-			}
+			if (!ReadData(dataBoxes, (int)lenBox.Value, data))
+				return;
 
 			if (message == null)
 				message = new MessageDetails();

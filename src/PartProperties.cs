@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -9,14 +8,10 @@ namespace CANcreate
 	/// Edits a placed part: only the fields its base part's Enable flags allow, plus the size of
 	/// display elements and images.
 	/// </summary>
-	internal class PartProperties : Form
+	internal class PartProperties : DialogForm
 	{
 		public Design design;
 		public Part part;
-
-		private Button okButton;
-		private Button cancelButton;
-		private int rowTop = 12;
 
 		private TextBox drawXText, drawYText, drawPageText, widthText, heightText, filenameText, customText;
 		private TextBox canIDText, canMaskText, constantText, timerText, decimalText;
@@ -31,70 +26,12 @@ namespace CANcreate
 
 		private void InitializeComponent()
 		{
-			this.okButton = new Button();
-			this.cancelButton = new Button();
 			this.SuspendLayout();
-			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.okButton.DialogResult = DialogResult.OK;
-			this.okButton.Location = new Point(156, 40);
-			this.okButton.Name = "okButton";
-			this.okButton.Size = new Size(75, 23);
-			this.okButton.Text = "OK";
-			this.okButton.Click += new EventHandler(this.okButton_Click);
-			this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.cancelButton.DialogResult = DialogResult.Cancel;
-			this.cancelButton.Location = new Point(237, 40);
-			this.cancelButton.Name = "cancelButton";
-			this.cancelButton.Size = new Size(75, 23);
-			this.cancelButton.Text = "Cancel";
-			this.AcceptButton = this.okButton;
-			this.CancelButton = this.cancelButton;
-			this.AutoScaleDimensions = new SizeF(6F, 13F);
-			this.AutoScaleMode = AutoScaleMode.Font;
-			this.ClientSize = new Size(324, 75);
-			this.Controls.Add(this.okButton);
-			this.Controls.Add(this.cancelButton);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
+			this.InitRowDialog(324);
+			this.AddOkCancel(40, 75, 23, DialogResult.OK).Click += new EventHandler(this.okButton_Click);
 			this.Name = "PartProperties";
-			this.ShowIcon = false;
-			this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Part Properties";
 			this.ResumeLayout(false);
-		}
-
-		/// <summary>
-		/// Puts a label and its control on the next row of a dialog and grows the dialog to fit.
-		/// </summary>
-		internal static T AddRow<T>(Form form, ref int top, string text, T control) where T : Control
-		{
-			Label label = new Label();
-			label.Text = text;
-			label.Location = new Point(12, top + 3);
-			label.AutoSize = true;
-			control.Location = new Point(128, top);
-			if (!(control is CheckBox || control is Button)) control.Width = form.ClientSize.Width - 140;
-			form.Controls.Add(label);
-			form.Controls.Add(control);
-			top += 27;
-			form.ClientSize = new Size(form.ClientSize.Width, top + 40);
-			return control;
-		}
-
-		private TextBox AddText(string text, string value)
-		{
-			TextBox textBox = new TextBox();
-			textBox.Text = value;
-			return AddRow(this, ref rowTop, text, textBox);
-		}
-
-		private CheckBox AddCheck(string text, bool value)
-		{
-			CheckBox checkBox = new CheckBox();
-			checkBox.Checked = value;
-			return AddRow(this, ref rowTop, text, checkBox);
 		}
 
 		private Button AddColor(string text, MyColor color)
@@ -102,7 +39,7 @@ namespace CANcreate
 			Button button = new Button();
 			button.BackColor = System.Drawing.Color.FromArgb(color.R, color.G, color.B);
 			button.Click += new EventHandler(this.colorButton_Click);
-			return AddRow(this, ref rowTop, text, button);
+			return AddRow(text, button);
 		}
 
 		public void Init()
@@ -136,11 +73,11 @@ namespace CANcreate
 				}
 				MyImage current = Library.GetImageWithNameNoEmpty(part.image);
 				imageCombo.SelectedIndex = current == null ? 0 : Library.imageCollection.IndexOf(current);
-				AddRow(this, ref rowTop, "Image:", imageCombo);
+				AddRow("Image:", imageCombo);
 				Button browseButton = new Button();
 				browseButton.Text = "Browse...";
 				browseButton.Click += new EventHandler(this.browseButton_Click);
-				AddRow(this, ref rowTop, "", browseButton);
+				AddRow("", browseButton);
 			}
 			if (basePart.enableColor)
 			{
@@ -161,12 +98,12 @@ namespace CANcreate
 					fontCombo.Items.Add(font.ToString());
 				}
 				fontCombo.SelectedIndex = (int)part.font;
-				AddRow(this, ref rowTop, "Font:", fontCombo);
+				AddRow("Font:", fontCombo);
 			}
 			if (basePart.enableDecimal) decimalText = AddText("Decimal places:", part.decimalPos.ToString());
 			if (rowTop == 12)
 			{
-				AddRow(this, ref rowTop, "This part has no properties.", new Label());
+				AddRow("This part has no properties.", new Label());
 			}
 		}
 

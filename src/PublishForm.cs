@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Edits a design's publish settings and publishes it.</summary>
-	class PublishForm : Form
+	class PublishForm : DialogForm
 	{
 		Design design;
 		DocForm docForm;
@@ -22,16 +22,9 @@ namespace CANcreate
 			this.docForm = docForm;
 
 			Text = "Publish " + docForm.Text;
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			StartPosition = FormStartPosition.CenterParent;
 			ClientSize = new Size(480, 200);
 
-			Label fileNameLabel = new Label();
-			fileNameLabel.Text = "Script file:";
-			fileNameLabel.SetBounds(12, 15, 70, 20);
-			fileNameBox.SetBounds(85, 12, 300, 20);
+			AddRow(0, "Script file:", fileNameBox, 300, 70);
 			fileNameBox.Text = design.publishFileName;
 			Button browseButton = new Button();
 			browseButton.Text = "Browse...";
@@ -57,7 +50,7 @@ namespace CANcreate
 			closeButton.SetBounds(392, 160, 76, 26);
 			closeButton.DialogResult = DialogResult.Cancel;
 
-			Controls.AddRange(new Control[] { fileNameLabel, fileNameBox, browseButton, imagesBox, codeScriptBox,
+			Controls.AddRange(new Control[] { browseButton, imagesBox, codeScriptBox,
 				progressLabel, progressBar, publishButton, closeButton });
 			AcceptButton = publishButton;
 			CancelButton = closeButton;

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace CANcreate
@@ -7,12 +6,10 @@ namespace CANcreate
 	/// <summary>
 	/// Renames a labelled wire; names are upper case unless the design allows lower case.
 	/// </summary>
-	internal class RefactorForm : Form
+	internal class RefactorForm : DialogForm
 	{
 		public bool allowLowerCase;
 		public TextBox wireName;
-		private Button okButton;
-		private Button cancelButton;
 
 		public RefactorForm()
 		{
@@ -21,34 +18,11 @@ namespace CANcreate
 
 		private void InitializeComponent()
 		{
-			int top = 12;
-			this.okButton = new Button();
-			this.cancelButton = new Button();
 			this.SuspendLayout();
-			this.AutoScaleDimensions = new SizeF(6F, 13F);
-			this.AutoScaleMode = AutoScaleMode.Font;
-			this.ClientSize = new Size(324, 75);
-			this.wireName = PartProperties.AddRow(this, ref top, "New name:", new TextBox());
-			this.okButton.DialogResult = DialogResult.OK;
-			this.okButton.Location = new Point(156, top + 8);
-			this.okButton.Size = new Size(75, 23);
-			this.okButton.Text = "OK";
-			this.okButton.Click += new EventHandler(this.okButton_Click);
-			this.cancelButton.DialogResult = DialogResult.Cancel;
-			this.cancelButton.Location = new Point(237, top + 8);
-			this.cancelButton.Size = new Size(75, 23);
-			this.cancelButton.Text = "Cancel";
-			this.AcceptButton = this.okButton;
-			this.CancelButton = this.cancelButton;
-			this.Controls.Add(this.okButton);
-			this.Controls.Add(this.cancelButton);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
+			this.InitRowDialog(324);
+			this.wireName = this.AddRow("New name:", new TextBox());
+			this.AddOkCancel(this.rowTop + 8, 75, 23, DialogResult.OK).Click += new EventHandler(this.okButton_Click);
 			this.Name = "RefactorForm";
-			this.ShowIcon = false;
-			this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Refactor Wire";
 			this.ResumeLayout(false);
 		}

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CANcreate
 {
 	/// <summary>Asks for a module's serial number; serialNumber holds it in and out.</summary>
-	class SerialNumberForm : Form
+	class SerialNumberForm : DialogForm
 	{
 		public string serialNumber = "";
 		TextBox serialTextBox = new TextBox();
@@ -13,18 +13,10 @@ namespace CANcreate
 		public SerialNumberForm()
 		{
 			Text = "Serial Number";
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = MinimizeBox = false;
-			StartPosition = FormStartPosition.CenterParent;
 			ClientSize = new Size(260, 80);
 			serialTextBox.SetBounds(12, 12, 236, 20);
-			Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-			Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-			okButton.SetBounds(92, 44, 75, 23);
-			cancelButton.SetBounds(173, 44, 75, 23);
-			Controls.AddRange(new Control[] { serialTextBox, okButton, cancelButton });
-			AcceptButton = okButton;
-			CancelButton = cancelButton;
+			Controls.Add(serialTextBox);
+			AddOkCancel(44, 75, 23, DialogResult.OK);
 		}
 
 		protected override void OnLoad(EventArgs e)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace CANcreate
@@ -9,15 +8,13 @@ namespace CANcreate
 	/// Names a wire (an empty name removes the clicked segment's label) and sets its simulator
 	/// value. The name list offers the labels already in the design.
 	/// </summary>
-	internal class WireProperties : Form
+	internal class WireProperties : DialogForm
 	{
 		public Design design;
 		public string name = "";
 		public Label details;
 		public TextBox simulatorValue;
 		private ComboBox nameCombo;
-		private Button okButton;
-		private Button cancelButton;
 
 		public WireProperties()
 		{
@@ -26,38 +23,13 @@ namespace CANcreate
 
 		private void InitializeComponent()
 		{
-			int top = 12;
-			this.okButton = new Button();
-			this.cancelButton = new Button();
 			this.SuspendLayout();
-			this.AutoScaleDimensions = new SizeF(6F, 13F);
-			this.AutoScaleMode = AutoScaleMode.Font;
-			this.ClientSize = new Size(324, 75);
-			this.nameCombo = PartProperties.AddRow(this, ref top, "Name:", new ComboBox());
-			this.simulatorValue = PartProperties.AddRow(this, ref top, "Simulator value:", new TextBox());
-			this.details = PartProperties.AddRow(this, ref top, "Memory:", new Label());
-			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.okButton.DialogResult = DialogResult.OK;
-			this.okButton.Location = new Point(156, top + 8);
-			this.okButton.Size = new Size(75, 23);
-			this.okButton.Text = "OK";
-			this.okButton.Click += new EventHandler(this.okButton_Click);
-			this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.cancelButton.DialogResult = DialogResult.Cancel;
-			this.cancelButton.Location = new Point(237, top + 8);
-			this.cancelButton.Size = new Size(75, 23);
-			this.cancelButton.Text = "Cancel";
-			this.AcceptButton = this.okButton;
-			this.CancelButton = this.cancelButton;
-			this.Controls.Add(this.okButton);
-			this.Controls.Add(this.cancelButton);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
+			this.InitRowDialog(324);
+			this.nameCombo = this.AddRow("Name:", new ComboBox());
+			this.simulatorValue = this.AddRow("Simulator value:", new TextBox());
+			this.details = this.AddRow("Memory:", new Label());
+			this.AddOkCancel(this.rowTop + 8, 75, 23, DialogResult.OK).Click += new EventHandler(this.okButton_Click);
 			this.Name = "WireProperties";
-			this.ShowIcon = false;
-			this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Wire Properties";
 			this.ResumeLayout(false);
 		}

@@ -26,6 +26,17 @@ namespace CANcreate.Tests
 
 		public EditorTests()
 		{
+			LoadPartsAndRenderer();
+			Program.mainForm = new MainForm();
+			Settings.maxUndo = 50;
+			Global.placePartRotation = 0;
+			Global.placePartFlip = false;
+			Global.toolMode = ToolMode.Select;
+		}
+
+		/// <summary>Loads the part database and starts the renderer, as MainForm does, once for all tests.</summary>
+		internal static void LoadPartsAndRenderer()
+		{
 			if (Database.partList.Count == 0)
 				Database.LoadDatabase();
 			if (Render.graphicsDevice == null)
@@ -35,11 +46,6 @@ namespace CANcreate.Tests
 				Tex.LoadTextures();
 				Render.font1.Init();
 			}
-			Program.mainForm = new MainForm();
-			Settings.maxUndo = 50;
-			Global.placePartRotation = 0;
-			Global.placePartFlip = false;
-			Global.toolMode = ToolMode.Select;
 		}
 
 		public void Dispose()

@@ -8,16 +8,8 @@ namespace CANcreate.Tests
 	{
 		public PublishTests()
 		{
-			if (Database.partList.Count == 0)
-				Database.LoadDatabase();
-			if (Render.graphicsDevice == null)
-			{
-				// The simulated display draws through the renderer, as MainForm starts it.
-				Render.graphicsDevice = new Microsoft.Xna.Framework.Graphics.GraphicsDevice(1, 1);
-				Render.spriteBatch = new Microsoft.Xna.Framework.Graphics.SpriteBatch(Render.graphicsDevice);
-				Tex.LoadTextures();
-				Render.font1.Init();
-			}
+			// The simulated display draws through the renderer.
+			EditorTests.LoadPartsAndRenderer();
 		}
 
 		static Part AddPart(Design design, string name, int x, int y)
