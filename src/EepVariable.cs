@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace CANcreate
@@ -63,13 +62,8 @@ namespace CANcreate
         /// </summary>
         public static uint ParseValue(string text)
         {
-            uint value;
             text = text.Trim();
-            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-                uint.TryParse(text.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value);
-            else
-                uint.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
-            return value;
+            return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Global.Hextoi(text) : Global.AtoUInt32(text);
         }
 
         /// <summary>

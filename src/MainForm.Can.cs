@@ -17,9 +17,9 @@ namespace CANcreate
 			canMenu.DropDownItems.Add(connectItem);
 			canMenu.DropDownItems.Add(disconnectItem);
 			canMenu.DropDownItems.Add(new ToolStripSeparator());
-			canMenu.DropDownItems.Add("&Raw Messages...", null, delegate { ShowCanWindow(Global.messageForm, f => Global.messageForm = f); });
-			canMenu.DropDownItems.Add("&Log Player...", null, delegate { ShowCanWindow(Global.canPlayerForm, f => Global.canPlayerForm = f); });
-			canMenu.DropDownItems.Add("CAN&open...", null, delegate { ShowCanWindow(Global.moduleCANopenForm, f => Global.moduleCANopenForm = f); });
+			canMenu.DropDownItems.Add("&Raw Messages...", null, delegate { Global.messageForm = ShowModuleForm(Global.messageForm, () => Global.messageForm = null); });
+			canMenu.DropDownItems.Add("&Log Player...", null, delegate { Global.canPlayerForm = ShowModuleForm(Global.canPlayerForm, () => Global.canPlayerForm = null); });
+			canMenu.DropDownItems.Add("CAN&open...", null, delegate { Global.moduleCANopenForm = ShowModuleForm(Global.moduleCANopenForm, () => Global.moduleCANopenForm = null); });
 			canMenu.DropDownOpening += delegate
 			{
 				connectItem.Enabled = !Connect.active;
@@ -50,19 +50,6 @@ namespace CANcreate
 				MessageBox.Show(this, string.Format("Unable to connect to CAN channel {0} at {1} kbit/s.", Math.Max(0, Connect.forceChannel) + 1, Settings.connectionSpeed),
 					"CANcreate", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			UpdateConnectIndicators();
-		}
-
-		/// <summary>Shows the one instance of a window kept in a Global field, which is cleared when it closes.</summary>
-		void ShowCanWindow<T>(T form, Action<T> keep) where T : Form, new()
-		{
-			if (form == null)
-			{
-				form = new T();
-				keep(form);
-				form.FormClosed += delegate { keep(null); };
-				form.Show(this);
-			}
-			form.Activate();
 		}
 	}
 }

@@ -9,11 +9,10 @@ namespace CANcreate
 		partial void AddProductionMenus()
 		{
 			toolsMenu.DropDownItems.Add("&EEPROM Configurator...", null, delegate { new EepConfigForm().Show(this); });
-			// These windows clear their Global field themselves when they close.
-			toolsMenu.DropDownItems.Add("&Keypad Designer...", null, delegate { Global.modulePKUForm = ShowModuleForm(Global.modulePKUForm, delegate { }); });
+			toolsMenu.DropDownItems.Add("&Keypad Designer...", null, delegate { Global.modulePKUForm = ShowModuleForm(Global.modulePKUForm, () => Global.modulePKUForm = null); });
 			modulesMenu.DropDownItems.Add("PKP&485 Keypad...", null, delegate { Global.modulePKP485Form = ShowModuleForm(Global.modulePKP485Form, () => Global.modulePKP485Form = null); });
-			productionMenu.DropDownItems.Add("&Program...", null, delegate { Global.moduleProgramForm = ShowModuleForm(Global.moduleProgramForm, delegate { }); });
-			productionMenu.DropDownItems.Add("&Batch...", null, delegate { Global.moduleBatchForm = ShowModuleForm(Global.moduleBatchForm, delegate { }); });
+			productionMenu.DropDownItems.Add("&Program...", null, delegate { Global.moduleProgramForm = ShowModuleForm(Global.moduleProgramForm, () => Global.moduleProgramForm = null); });
+			productionMenu.DropDownItems.Add("&Batch...", null, delegate { Global.moduleBatchForm = ShowModuleForm(Global.moduleBatchForm, () => Global.moduleBatchForm = null); });
 		}
 	}
 }

@@ -17,10 +17,8 @@ namespace CANcreate
 			designMenu.DropDownItems.Add("&Publish...", null, delegate { DocFormCommand(d => d.PublishDesign()); });
 			designMenu.DropDownItems.Add("&Messages...", null, delegate { DocFormCommand(d => d.OpenDesignMessageForm()); });
 
-			simulateStartItem = new ToolStripMenuItem("&Start", null, delegate { StartStopSimulator(); });
-			simulateStartItem.ShortcutKeys = Keys.F5;
-			simulatePauseItem = new ToolStripMenuItem("&Pause", null, delegate { PauseSimulator(); });
-			simulatePauseItem.ShortcutKeys = Keys.F6;
+			simulateStartItem = Item("&Start", Keys.F5, delegate { StartStopSimulator(); });
+			simulatePauseItem = Item("&Pause", Keys.F6, delegate { PauseSimulator(); });
 			simulateMenu.DropDownItems.Add(simulateStartItem);
 			simulateMenu.DropDownItems.Add(simulatePauseItem);
 			simulateMenu.DropDownItems.Add("&Reset", null, delegate { DocFormCommand(d => d.ResetSimulator()); });
@@ -45,11 +43,7 @@ namespace CANcreate
 			Simulator.paused = false;
 			Simulator.touchSimulate = new Position(-1);
 			foreach (Form form in MdiChildren)
-			{
-				DocForm docForm = form as DocForm;
-				if (docForm != null)
-					docForm.InitSimulator();
-			}
+				((DocForm)form).InitSimulator();
 			if (Simulator.active)
 			{
 				DocFormCommand(d => { if (!d.designRouted) d.RouteDesign(false); });

@@ -60,8 +60,6 @@ namespace CANcreate
 			AddCanMenus();
 			AddModuleMenus();
 			AddProductionMenus();
-			foreach (ToolStripMenuItem menu in menuStrip.Items)
-				menu.Visible = menu.DropDownItems.Count > 0 || menu == windowMenu;
 
 			messageTimer.Interval = 100;
 			messageTimer.Tick += messageTimer_Tick;
@@ -85,7 +83,6 @@ namespace CANcreate
 			ModuleInfo.InitModuleList();
 			Production.Init();
 			Installer.CheckForUpdate();
-			Global.isXnaInstalled = Global.TestXna();
 
 			Render.graphicsDevice = new GraphicsDevice(1, 1);
 			Render.spriteBatch = new SpriteBatch(Render.graphicsDevice);

@@ -131,7 +131,6 @@ namespace CANcreate
 
             Controls.Add(menu);
             FormClosing += ModuleDesignerForm_FormClosing;
-            FormClosed += delegate { if (Global.modulePKUForm == this) Global.modulePKUForm = null; };
 
             Settings.recentDesignFiles.InitComboBox(recentComboBox);
             LoadDesign();

@@ -27,7 +27,6 @@ namespace CANcreate
         public int seekLine = -1;
         public int seekColumn = -1;
 
-        private List<Token> functionTokens = new List<Token>();
         private bool loading;
 
         public ScriptForm()
@@ -62,7 +61,6 @@ namespace CANcreate
         public void BuildFunctionList()
         {
             functionList.Items.Clear();
-            functionTokens.Clear();
             List<Token> tokenList = CodeScript.Parse.CreateTokenList(CodeScript.Parse.RemoveComments(editor.Text).ToString());
             if (tokenList == null)
                 return;
@@ -74,10 +72,7 @@ namespace CANcreate
                 if (token.type == TokenType.RightBrace) depth--;
                 if (depth == 0 && token.type == TokenType.Method && i > 0 &&
                     (tokenList[i - 1].type == TokenType.Type || (i > 1 && tokenList[i - 1].text.StartsWith("*") && tokenList[i - 2].type == TokenType.Type)))
-                {
-                    functionTokens.Add(token);
-                    functionList.Items.Add(token.text);
-                }
+                    functionList.Items.Add(token);
             }
         }
 
@@ -147,12 +142,14 @@ namespace CANcreate
         {
             string text = editor.Text;
             int index = Math.Min(editor.SelectionStart, text.Length);
-            int lineStart = text.LastIndexOf('\n', Math.Max(index - 1, 0)) + 1;
-            int line = 1;
-            for (int i = 0; i < lineStart; i++)
+            int line = 1, lineStart = 0;
+            for (int i = 0; i < index; i++)
             {
                 if (text[i] == '\n')
+                {
                     line++;
+                    lineStart = i + 1;
+                }
             }
             positionLabel.Text = string.Format("Line {0}, Column {1}", line, index - lineStart + 1);
             UpdateVariableStatusLabel();
@@ -180,9 +177,9 @@ namespace CANcreate
 
         private void functionList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int i = functionList.SelectedIndex;
-            if (i >= 0 && i < functionTokens.Count)
-                SeekCodeLine(functionTokens[i].line, functionTokens[i].column);
+            Token token = functionList.SelectedItem as Token;
+            if (token != null)
+                SeekCodeLine(token.line, token.column);
         }
 
         protected override void Dispose(bool disposing)

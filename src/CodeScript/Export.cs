@@ -78,8 +78,7 @@ namespace CodeScript
                         int parameterCount = reader.ReadByte();
                         for (int j = 0; j < parameterCount; j++)
                         {
-                            Variable variable = new Variable(ReadText(reader), VariableType.None, j);
-                            variable.type = (VariableType)reader.ReadByte();
+                            Variable variable = new Variable(ReadText(reader), (VariableType)reader.ReadByte(), j);
                             variable.address = reader.ReadInt32();
                             method.localScope.variableList.Add(variable);
                             method.parameterList.Add(variable);

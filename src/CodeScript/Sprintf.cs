@@ -44,7 +44,7 @@ namespace AT.MIN
                 int width = 0;
                 if (i < format.Length && format[i] == '*')
                 {
-                    width = (int)NextArg(args, ref argIndex);
+                    width = NextArg(args, ref argIndex);
                     if (width < 0)
                     {
                         left = true;
@@ -62,7 +62,7 @@ namespace AT.MIN
                     precision = 0;
                     if (i < format.Length && format[i] == '*')
                     {
-                        precision = Math.Max(0, (int)NextArg(args, ref argIndex));
+                        precision = Math.Max(0, NextArg(args, ref argIndex));
                         i++;
                     }
                     for (; i < format.Length && char.IsDigit(format[i]); i++)
@@ -87,34 +87,34 @@ namespace AT.MIN
                 {
                     case 'd':
                     case 'i':
-                        value = (int)NextArg(args, ref argIndex);
+                        value = NextArg(args, ref argIndex);
                         if (value < 0) sign = "-";
                         else if (plus) sign = "+";
                         else if (space) sign = " ";
                         body = Digits(Math.Abs(value).ToString(CultureInfo.InvariantCulture), value, precision);
                         break;
                     case 'u':
-                        value = (uint)(int)NextArg(args, ref argIndex);
+                        value = (uint)NextArg(args, ref argIndex);
                         body = Digits(value.ToString(CultureInfo.InvariantCulture), value, precision);
                         break;
                     case 'x':
                     case 'X':
-                        value = (uint)(int)NextArg(args, ref argIndex);
+                        value = (uint)NextArg(args, ref argIndex);
                         body = Digits(value.ToString(conversion == 'x' ? "x" : "X"), value, precision);
                         if (alt && value != 0) prefix = conversion == 'x' ? "0x" : "0X";
                         break;
                     case 'o':
-                        value = (uint)(int)NextArg(args, ref argIndex);
+                        value = (uint)NextArg(args, ref argIndex);
                         body = Digits(Convert.ToString(value, 8), value, precision);
                         if (alt && body[0] != '0') prefix = "0";
                         break;
                     case 'c':
                         numeric = false;
-                        body = ((char)(byte)(int)NextArg(args, ref argIndex)).ToString();
+                        body = ((char)(byte)NextArg(args, ref argIndex)).ToString();
                         break;
                     case 's':
                         numeric = false;
-                        body = memory.GetString(null, (int)NextArg(args, ref argIndex));
+                        body = memory.GetString(null, NextArg(args, ref argIndex));
                         if (precision >= 0 && body.Length > precision)
                             body = body.Substring(0, precision);
                         break;
@@ -160,11 +160,11 @@ namespace AT.MIN
             return sb.ToString();
         }
 
-        private static double NextArg(object[] args, ref int argIndex)
+        private static int NextArg(object[] args, ref int argIndex)
         {
             if (args == null || argIndex >= args.Length)
                 return 0;
-            return Convert.ToDouble(args[argIndex++]);
+            return (int)args[argIndex++];
         }
 
         // Integer digits with a precision as a minimum digit count (precision 0 prints nothing for 0).

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using CANcreate.Modules;
 
@@ -48,7 +49,6 @@ namespace CANcreate
             {
                 updateTimer.Stop();
                 MessageQueue.CloseQueue(queueType);
-                if (Global.moduleBatchForm == this) Global.moduleBatchForm = null;
             };
         }
 
@@ -79,7 +79,7 @@ namespace CANcreate
             }
             byte[] data = new byte[8];
             Array.Copy(msg.Data, data, Math.Min(8, (int)msg.Len));
-            if (module.count > 0 && (module.length != msg.Len || !SameData(module.data, data))) module.changes++;
+            if (module.count > 0 && (module.length != msg.Len || !module.data.SequenceEqual(data))) module.changes++;
             module.count++;
             module.canId = (int)msg.ID;
             module.length = msg.Len;
@@ -90,13 +90,6 @@ namespace CANcreate
             module.clearState |= ~state & 0xFFFF;
             double seconds = (DateTime.Now - firstHeard[module]).TotalSeconds;
             module.frequency = seconds > 0 ? (float)((module.count - 1) / seconds) : 0;
-        }
-
-        private static bool SameData(byte[] a, byte[] b)
-        {
-            for (int i = 0; i < a.Length; i++)
-                if (a[i] != b[i]) return false;
-            return true;
         }
 
         private void UpdateItem(BatchModule module)

@@ -54,7 +54,6 @@ namespace CANcreate
             scriptListView.Visible = false;
 
             Controls.AddRange(new Control[] { selectButton, choiceLabel, scriptListView });
-            FormClosed += delegate { if (Global.moduleProgramForm == this) Global.moduleProgramForm = null; };
             ShowChoice();
         }
 

@@ -7,7 +7,7 @@ namespace CANcreate
     /// <summary>
     /// Asks to confirm the part chosen in ScriptBrowseForm, which fills the fields before showing it.
     /// </summary>
-    public class ScriptConfirmForm : Form
+    internal class ScriptConfirmForm : DialogForm
     {
         public Label partNumberLabel = new Label();
         public Label customerPartNumberLabel = new Label();
@@ -29,10 +29,6 @@ namespace CANcreate
         {
             Text = "Confirm Part";
             ClientSize = new Size(480, 290);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
             ShowInTaskbar = false;
 
             int y = 12;
@@ -56,17 +52,7 @@ namespace CANcreate
             warningLabel.AutoSize = true;
             Controls.Add(warningLabel);
 
-            Button okButton = new Button();
-            okButton.Text = "OK";
-            okButton.DialogResult = DialogResult.OK;
-            okButton.Location = new Point(300, 255);
-            Button cancelButton = new Button();
-            cancelButton.Text = "Cancel";
-            cancelButton.DialogResult = DialogResult.Cancel;
-            cancelButton.Location = new Point(390, 255);
-            Controls.AddRange(new Control[] { okButton, cancelButton });
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
+            AddOkCancel(255, 75, 23, DialogResult.OK);
 
             Load += ScriptConfirmForm_Load;
             FormClosing += delegate { useAlternateFirmware = alternateFirmwareCheckBox.Checked; };

@@ -11,16 +11,14 @@ namespace FTD2XX_NET
 		public enum FT_PARITY { FT_PARITY_NONE = 0 }
 		public enum FT_FLOW_CONTROL { FT_FLOW_RTS_CTS = 0x0100 }
 
-		bool open = false;
-
 		public FT_STATUS OpenByIndex(uint index) { return FT_STATUS.FT_DEVICE_NOT_FOUND; }
-		FT_STATUS Status { get { return open ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED; } }
+		FT_STATUS Status { get { return FT_STATUS.FT_DEVICE_NOT_OPENED; } }
 		public FT_STATUS SetBaudRate(uint baudRate) { return Status; }
 		public FT_STATUS SetDataCharacteristics(FT_DATA_BITS dataBits, FT_STOP_BITS stopBits, FT_PARITY parity) { return Status; }
 		public FT_STATUS SetFlowControl(FT_FLOW_CONTROL flowControl, byte xon, byte xoff) { return Status; }
 		public FT_STATUS SetLatency(byte latency) { return Status; }
 		public FT_STATUS SetTimeouts(uint readTimeout, uint writeTimeout) { return Status; }
-		public FT_STATUS Close() { open = false; return FT_STATUS.FT_OK; }
+		public FT_STATUS Close() { return FT_STATUS.FT_OK; }
 		public FT_STATUS Write(byte[] buffer, int count, ref uint written) { written = 0; return Status; }
 		public FT_STATUS GetRxBytesAvailable(ref uint count) { count = 0; return Status; }
 		public FT_STATUS Read(byte[] buffer, uint count, ref uint read) { read = 0; return Status; }
