@@ -6,7 +6,6 @@ namespace CANcreate
 	/// <summary>The design editor's File, Edit, View, Tools and Design menus, and the autosave timer.</summary>
 	partial class MainForm
 	{
-		ToolStripMenuItem recentMenu = new ToolStripMenuItem("Recent &Designs");
 		ToolStripMenuItem[] toolItems;
 		Timer autoSaveTimer = new Timer();
 
@@ -14,14 +13,11 @@ namespace CANcreate
 		{
 			fileMenu.DropDownItems.Add(Item("&New", Keys.Control | Keys.N, delegate { NewDocument(); }));
 			fileMenu.DropDownItems.Add(Item("&Open...", Keys.Control | Keys.O, delegate { OpenDocument(); }));
-			fileMenu.DropDownItems.Add(Item("&Save", Keys.Control | Keys.S, delegate { DocFormCommand(d => SaveDocument(d, false)); }));
-			fileMenu.DropDownItems.Add("Save &As...", null, delegate { DocFormCommand(d => SaveDocument(d, true)); });
+			fileMenu.DropDownItems.Add(Item("&Save", Keys.Control | Keys.S, delegate { DocFormCommand(d => d.Save(false, true)); }));
+			fileMenu.DropDownItems.Add("Save &As...", null, delegate { DocFormCommand(d => d.SaveAs()); });
 			fileMenu.DropDownItems.Add("&Close", null, delegate { DocFormCommand(d => d.Close()); });
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
-			fileMenu.DropDownItems.Add(recentMenu);
-			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add("E&xit", null, delegate { Close(); });
-			fileMenu.DropDownOpening += delegate { UpdateRecentMenu(); };
 
 			editMenu.DropDownItems.Add(Item("&Undo", Keys.Control | Keys.Z, delegate { DocFormCommand(d => d.Undo()); }));
 			editMenu.DropDownItems.Add(new ToolStripSeparator());
@@ -118,35 +114,6 @@ namespace CANcreate
 				return;
 			}
 			ShowDocument(docForm);
-			AddRecentDesign(filename);
-		}
-
-		void SaveDocument(DocForm docForm, bool saveAs)
-		{
-			if (saveAs ? docForm.SaveAs() : docForm.Save(false, true))
-				AddRecentDesign(docForm.filename);
-		}
-
-		void AddRecentDesign(string filename)
-		{
-			if (filename == "Untitled") return;
-			Settings.recentDesignFiles.AddItem(filename);
-			Settings.WriteRegistry();
-		}
-
-		void UpdateRecentMenu()
-		{
-			ComboBox list = new ComboBox();
-			Settings.recentDesignFiles.InitComboBox(list);
-			recentMenu.DropDownItems.Clear();
-			foreach (string filename in list.Items)
-			{
-				// The module designer keeps its files in the same list.
-				if (!filename.EndsWith(".ccs", StringComparison.OrdinalIgnoreCase)) continue;
-				string name = filename;
-				recentMenu.DropDownItems.Add(name, null, delegate { OpenDocument(name); });
-			}
-			recentMenu.Enabled = recentMenu.DropDownItems.Count > 0;
 		}
 	}
 }

@@ -52,8 +52,7 @@ namespace CANcreate
 
             design.simulatorNeedsReset = true;
 
-            // Display names not listed keep the publish module from earlier runs, which in turn
-            // decides image extensions.
+            // The display module sets the publish module, which in turn decides image extensions.
             switch (design.displayModule)
             {
                 case "516CAND":

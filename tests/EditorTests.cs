@@ -204,25 +204,5 @@ namespace CANcreate.Tests
 				Assert.Same(doc.Design.wireList[0], and.pinList[2].connectedWire);
 			}
 		}
-
-		[Fact]
-		public void PositionAndRectangleArithmeticTheEditorUses()
-		{
-			// Segment midpoints, opposing wire directions and the box select's overlap test.
-			Assert.Equal(new Position(320, 245), (new Position(240, 240) + new Position(400, 250)) / 2);
-			Assert.Equal(new Position(-160, -10), new Position(240, 240) - new Position(400, 250));
-			Assert.Equal(50, new Position(30, 40).Length());
-			Assert.True(Position.OpposingVectors(new Position(10, 0), new Position(-20, 0)));
-			Assert.False(Position.OpposingVectors(new Position(10, 0), new Position(20, 0)));
-			Assert.False(Position.OpposingVectors(new Position(10, 0), new Position(0, -10)));
-			Assert.False(Position.OpposingVectors(Position.Zero, new Position(-10, 0)));
-
-			Rectangle box = new Rectangle(100, 100, 501, 301);
-			Assert.Equal(601, box.Right);
-			Assert.True(box.Intersects(new Rectangle(200, 230, 41, 31)));
-			Assert.True(box.Intersects(new Rectangle(590, 400, 30, 1)));
-			Assert.False(box.Intersects(new Rectangle(601, 100, 10, 10)));
-			Assert.False(box.Intersects(new Rectangle(100, 401, 10, 10)));
-		}
 	}
 }

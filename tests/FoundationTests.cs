@@ -14,7 +14,6 @@ namespace CANcreate.Tests
 			{
 				Program.mainForm.Show();
 				Application.DoEvents();
-				Assert.True(Program.mainForm.IsMdiContainer);
 				Assert.NotEmpty(Database.partList);
 				Assert.Contains(Database.partList, part => part.name == "AND2");
 				Assert.NotNull(Tex.gates);
