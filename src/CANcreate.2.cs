@@ -50,6 +50,7 @@ namespace CANcreate
 			enabled = true;
 			if (thread == null || !thread.IsAlive) {
 				thread = new Thread(ProductionThread);
+				thread.IsBackground = true;
 				thread.Start();
 			}
 		}

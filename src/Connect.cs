@@ -8,7 +8,8 @@ namespace CANcreate
 	/// <summary>
 	/// The CAN adapter (a PCAN-Basic channel) and the fan-out of what it receives: every frame read
 	/// goes to each open MessageQueue, to the TCP server's clients and, where a script filter
-	/// matches, to scriptMessageList.
+	/// matches, to scriptMessageList; while the simulator runs, a port with no script filter
+	/// passes every frame there.
 	/// </summary>
 	public static class Connect
 	{
@@ -124,7 +125,9 @@ namespace CANcreate
 
 				MessageQueue.Enqueue(received);
 				Server.SendMessage(received);
-				foreach (MessageFilter filter in scriptFilterList)
+				if (Simulator.active && !Simulator.paused && !scriptFilterList.Exists(f => f.Port == received.Port))
+					scriptMessageList.Add(received);
+				else foreach (MessageFilter filter in scriptFilterList)
 				{
 					if (filter.Port == received.Port && (received.ID & (uint)filter.Mask) == ((uint)filter.ID & (uint)filter.Mask))
 					{

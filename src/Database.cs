@@ -265,9 +265,8 @@ namespace CANcreate
                 case ModuleID.WICD568:      return "568WICD";
                 case ModuleID.WCBI577:      return "577WCBI";
 
-                // X2 formats the enum's numeric value in hex, so a value of 31 gives "Unknown ID
-                // 1F".
-                default:                    return string.Format("Unknown ID {0:X2}", ID);
+                // The ID's number in hex, so a value of 31 gives "Unknown ID 1F".
+                default:                    return string.Format("Unknown ID {0:X2}", (int)ID);
             }
         }
     }

@@ -177,7 +177,13 @@ namespace CANcreate
 					using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 					{
 						graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-						graphics.DrawImage(source, 0, 0, width, height);
+						using (System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes())
+						{
+							// The edge repeats, so no pixel outside the source is blended in.
+							attributes.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
+							graphics.DrawImage(source, new System.Drawing.Rectangle(0, 0, width, height), 0, 0, source.Width, source.Height,
+								System.Drawing.GraphicsUnit.Pixel, attributes);
+						}
 					}
 					bitmap.Save(stream, Path.GetExtension(filename).ToUpperInvariant() == ".PNG" ?
 						System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Bmp);

@@ -874,7 +874,7 @@ namespace CANcreate
 
 		private void transmitListView_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			clickedOnTransmit = false;
+			clickedOnTransmit = true;
 			editMessageToolStripMenuItem_Click(null, null);
 		}
 

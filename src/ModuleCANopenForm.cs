@@ -91,7 +91,7 @@ namespace CANcreate
 			if (!ReadAddress(out index, out subIndex)) return;
 
 			MessageQueue.GetQueue(CANopen.queueType).Flush();
-			Result result = CANopen.ReadDictionaryObject((int)nodeBox.Value, index, subIndex, out length, out buffer);
+			Result result = CANopen.ReadDictionaryObject(Number(nodeBox), index, subIndex, out length, out buffer);
 			ShowResult("Read", index, subIndex, result, length, buffer);
 		}
 
@@ -112,7 +112,7 @@ namespace CANcreate
 			}
 
 			MessageQueue.GetQueue(CANopen.queueType).Flush();
-			Result result = CANopen.WriteDictionaryObject((int)nodeBox.Value, index, subIndex, buffer.Length, buffer);
+			Result result = CANopen.WriteDictionaryObject(Number(nodeBox), index, subIndex, buffer.Length, buffer);
 			ShowResult("Write", index, subIndex, result, buffer.Length, buffer);
 		}
 

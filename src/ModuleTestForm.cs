@@ -209,7 +209,7 @@ namespace CANcreate {
 			this.Sleep(50);
 
 			// A missing reply here only logs a warning. The test continues.
-			if (CAN.WriteRegister(5, 0x00000001) == 0)
+			if (CAN.WriteRegister(5, 0x00000001) != 1)
 				this.AddLogMessage("Warning: No response from disable demo mode command!");
 
 			// Get ModuleInfo

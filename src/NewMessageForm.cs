@@ -65,6 +65,7 @@ namespace CANcreate
 		void okButton_Click(object sender, EventArgs e)
 		{
 			uint id;
+			int len = Number(lenBox);
 			byte[] data = new byte[8];
 			CANMessageType type = (CANMessageType)typeBox.SelectedItem;
 			uint maxID = (type == CANMessageType.Standard) ? 0x7FFu : 0x1FFFFFFFu;
@@ -73,7 +74,7 @@ namespace CANcreate
 				MessageBox.Show(this, string.Format("The ID must be a hex number up to {0:X}.", maxID), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			if (!ReadData(dataBoxes, (int)lenBox.Value, data))
+			if (!ReadData(dataBoxes, len, data))
 				return;
 
 			if (message == null)
@@ -81,9 +82,9 @@ namespace CANcreate
 			message.Type = type;
 			message.Source = (MessageSource)sourceBox.SelectedItem;
 			message.ID = id;
-			message.Len = (int)lenBox.Value;
+			message.Len = len;
 			message.SetDataText(data);
-			message.Period = (long)periodBox.Value;
+			message.Period = Number(periodBox);
 			DialogResult = DialogResult.OK;
 		}
 	}

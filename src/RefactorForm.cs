@@ -21,7 +21,7 @@ namespace CANcreate
 			this.SuspendLayout();
 			this.InitRowDialog(324);
 			this.wireName = this.AddRow("New name:", new TextBox());
-			this.AddOkCancel(this.rowTop + 8, 75, 23, DialogResult.OK).Click += new EventHandler(this.okButton_Click);
+			this.AddOkCancel(this.rowTop + 8, 75, 23, DialogResult.None).Click += new EventHandler(this.okButton_Click);
 			this.Name = "RefactorForm";
 			this.Text = "Refactor Wire";
 			this.ResumeLayout(false);
@@ -34,8 +34,9 @@ namespace CANcreate
 			if (wireName.Text == "")
 			{
 				MessageBox.Show("Enter a name.", "Refactor", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				DialogResult = DialogResult.None;
+				return;
 			}
+			DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -309,7 +309,7 @@ namespace CANcreate
             {
                 offset = 10 + c * 2;
 
-                if (command.Length <= offset)
+                if (command.Length < offset + 2)
                     break;
 
                 msg.Data[c] = (byte)BufferToUInt(command, 10 + c * 2, 2);

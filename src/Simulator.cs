@@ -88,6 +88,8 @@ namespace CANcreate
             // prevent memory leaks
             while (Connect.receivedMessageList.Count > 100)
                 Connect.receivedMessageList.RemoveAt(0);
+            while (Connect.scriptMessageList.Count > 100)
+                Connect.scriptMessageList.RemoveAt(0);
 
 
             // firstPass is cleared after the first main-form step, so TABLE lookups are forced

@@ -154,7 +154,8 @@ namespace CANcreate.Tests
 				{
 					Server.CreateClient(listener.AcceptTcpClient());
 					NetworkStream stream = client.GetStream();
-					byte[] line = Encoding.ASCII.GetBytes("T1FFFFFFF3A02D01\r\n");
+					// A line with an odd number of data digits is sent without its last digit.
+					byte[] line = Encoding.ASCII.GetBytes("T18FF001184DEADBEEF\r\nT1FFFFFFF3A02D01\r\n");
 					stream.Write(line, 0, line.Length);
 
 					StringBuilder received = new StringBuilder();
@@ -242,6 +243,45 @@ namespace CANcreate.Tests
 			{
 				CanLog.stepForward = 0;
 				CanLog.needsInit = true;
+				PCANBasic.Uninitialize(listener);
+			}
+		}
+
+		[Fact]
+		public void GeneratedReceiveCodeDecodesAFrameFromTheBusWhileSimulating()
+		{
+			EditorTests.LoadPartsAndRenderer();
+			Design design = new Design();
+			DesignMessage message = new DesignMessage();
+			message.Type = DesignMessageType.Receive;
+			message.ID = 0x18FF0020;
+			message.valueList.Add(new DesignValue { Label = "SPEED", BitOffset = 8, BitCount = 16 });
+			design.messageList.Add(message);
+			Wire speed = PublishTests.Input(design, PublishTests.AddPart(design, "VALUE", 300, 100).pinList[0]);
+			speed.label = "SPEED";
+			Assert.True(DesignMessage.CompileDesignMessages(design));
+			Assert.True(Publish.Route(design, null));
+			Assert.True(CodeScript.CodeControl.Compile(design, null));
+
+			ushort listener = OpenListener();
+			Simulator.active = true;
+			try
+			{
+				PublishTests.Step(design);
+				TPCANMsg msg = new TPCANMsg { ID = 0x18FF0020, MSGTYPE = TPCANMessageType.PCAN_MESSAGE_EXTENDED, LEN = 8, DATA = new byte[] { 0, 0x34, 0x12, 0, 0, 0, 0, 0 } };
+				Assert.Equal(TPCANStatus.PCAN_ERROR_OK, PCANBasic.Write(listener, ref msg));
+				Stopwatch stopwatch = Stopwatch.StartNew();
+				while (speed.simulatorValue != 0x1234 && stopwatch.ElapsedMilliseconds < 2000)
+				{
+					Simulator.StepMainForm();
+					PublishTests.Step(design);
+				}
+				Assert.Equal(0x1234, speed.simulatorValue);
+			}
+			finally
+			{
+				Simulator.active = false;
+				Connect.scriptMessageList.Clear();
 				PCANBasic.Uninitialize(listener);
 			}
 		}

@@ -174,6 +174,7 @@ namespace CANcreate.Tests
 				Assert.Equal("Shop", Get<TextBox>(form, "ssidTextBox").Text);
 				Assert.True(Get<CheckBox>(form, "commandMode").Checked);
 				Assert.Contains("568WICD Responded: v2.0", Lines(form));
+				Assert.Equal("Unknown ID 10", Database.GetModuleName((ModuleID)0x10));
 				// Firmware 1.3 and later (2.0 here) is a high speed module.
 				Assert.True(Get<Button>(form, "setBaud500").Enabled);
 			}

@@ -12,7 +12,7 @@ namespace CANcreate.Tests
 			EditorTests.LoadPartsAndRenderer();
 		}
 
-		static Part AddPart(Design design, string name, int x, int y)
+		internal static Part AddPart(Design design, string name, int x, int y)
 		{
 			Part part = design.CreatePart();
 			part.SetName(name);
@@ -29,7 +29,7 @@ namespace CANcreate.Tests
 		}
 
 		/// <summary>A wire on the input pin with nothing driving it, so a test sets its value.</summary>
-		static Wire Input(Design design, Pin pin)
+		internal static Wire Input(Design design, Pin pin)
 		{
 			design.AddWire(pin.position - new Position(20, 0), pin.position, DragMode.Horizontal);
 			return pin.connectedWire;
@@ -57,7 +57,7 @@ namespace CANcreate.Tests
 			Assert.Equal(new[] { 0, 1, 0 }, new[] { a.memoryIndex, b.memoryIndex, c.memoryIndex });
 		}
 
-		static void Step(Design design)
+		internal static void Step(Design design)
 		{
 			Simulator.design = design;
 			Simulator.StepDocForm();
@@ -148,24 +148,6 @@ namespace CANcreate.Tests
 				using (System.Drawing.Image written = System.Drawing.Image.FromFile(Path.Combine(folder, name)))
 					Assert.Equal(new System.Drawing.Size(8, 4), written.Size);
 			}
-		}
-
-		[Fact]
-		public void GeneratedMessageCodeCompiles()
-		{
-			Design design = new Design();
-			DesignMessage message = new DesignMessage();
-			message.Type = DesignMessageType.Receive;
-			message.ID = 0x18FEF100;
-			message.valueList.Add(new DesignValue { Label = "SPEED", BitOffset = 8, BitCount = 16 });
-			message.valueList.Add(new DesignValue { Label = "BRAKE", BitOffset = 28, BitCount = 1 });
-			design.messageList.Add(message);
-			Part value = AddPart(design, "VALUE", 300, 100);
-			Input(design, value.pinList[0]).label = "SPEED";
-
-			Assert.True(DesignMessage.CompileDesignMessages(design));
-			Assert.Contains("SPEED = ", design.codeScript);
-			Assert.True(CodeScript.CodeControl.Compile(design, null), string.Join("\n", CodeScript.Results.resultTextList));
 		}
 	}
 }

@@ -90,6 +90,12 @@ void Update() { }", 0, out _);
 			Assert.Equal("Error: Assignment missing right value [Line 3, Column 5]", error.text);
 			Assert.Equal(3, error.line);
 			Assert.Equal(5, error.column);
+
+			// A semicolon inside an open parenthesis: the missing ")" is reported on its own line.
+			design.codeScript = "int fib[4];\nvoid Init() {\n  fib[1] = (1;\n  fib[2] = 1;\n}\nvoid Update() { }\n";
+			Assert.False(CodeControl.Compile(design, null));
+			error = Results.resultTextList.First(r => r.error);
+			Assert.Equal("Error: Expecting \")\" [Line 3, Column 14]", error.text);
 		}
 
 		[Fact]

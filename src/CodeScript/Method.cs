@@ -144,6 +144,7 @@ namespace CodeScript
         }
 
         // Tokens up to (not including) the stop text at parenthesis depth zero; pos moves past the stop token.
+        // A semicolon inside an open parenthesis ends the statement with a missing ")".
         private List<Token> ReadUntil(string stop)
         {
             List<Token> list = new List<Token>();
@@ -156,14 +157,14 @@ namespace CodeScript
                     pos++;
                     return list;
                 }
-                if (token.type == TokenType.LeftBrace || token.type == TokenType.RightBrace || (token.type == TokenType.Semicolon && stop != ";"))
+                if (token.type == TokenType.LeftBrace || token.type == TokenType.RightBrace || (token.type == TokenType.Semicolon && (stop != ";" || depth > 0)))
                     break;
                 if (token.type == TokenType.LeftParen) depth++;
                 if (token.type == TokenType.RightParen) depth--;
                 list.Add(token);
                 pos++;
             }
-            Results.ShowError(tokens[Math.Min(pos, end)], "Expecting \"{0}\"", stop);
+            Results.ShowError(tokens[Math.Min(pos, end)], "Expecting \"{0}\"", (depth > 0) ? ")" : stop);
             return null;
         }
 
