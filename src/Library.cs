@@ -177,12 +177,15 @@ namespace CANcreate
 					using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 					{
 						graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-						using (System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes())
+						// Scaling blends in the pixels around the source, so it is drawn from a copy whose
+						// edge repeats two pixels outward (wrap modes are not honoured under Mono).
+						using (System.Drawing.Bitmap copy = new System.Drawing.Bitmap(source))
+						using (System.Drawing.Bitmap padded = new System.Drawing.Bitmap(source.Width + 4, source.Height + 4))
 						{
-							// The edge repeats, so no pixel outside the source is blended in.
-							attributes.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
-							graphics.DrawImage(source, new System.Drawing.Rectangle(0, 0, width, height), 0, 0, source.Width, source.Height,
-								System.Drawing.GraphicsUnit.Pixel, attributes);
+							for (int y = 0; y < padded.Height; y++)
+								for (int x = 0; x < padded.Width; x++)
+									padded.SetPixel(x, y, copy.GetPixel(Math.Min(Math.Max(x - 2, 0), copy.Width - 1), Math.Min(Math.Max(y - 2, 0), copy.Height - 1)));
+							graphics.DrawImage(padded, new System.Drawing.Rectangle(0, 0, width, height), 2, 2, source.Width, source.Height, System.Drawing.GraphicsUnit.Pixel);
 						}
 					}
 					bitmap.Save(stream, Path.GetExtension(filename).ToUpperInvariant() == ".PNG" ?

@@ -138,15 +138,24 @@ namespace CANcreate.Tests
 			MyImage image = new MyImage();
 			image.filename = Path.Combine(folder, "source.png");
 			using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(4, 2))
+			{
+				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(source))
+					graphics.Clear(System.Drawing.Color.White);
 				source.Save(image.filename, System.Drawing.Imaging.ImageFormat.Png);
+			}
 
 			foreach (string name in new[] { "A.BMP", "A.BMT", "A.PNG" })
 			{
 				Assert.True(Library.SaveBitmapImage(image, Path.Combine(folder, name), name.EndsWith("T"), 8, 4));
 				byte[] bytes = File.ReadAllBytes(Path.Combine(folder, name));
 				Assert.Equal(name.EndsWith("PNG") ? 0x89 : (byte)'B', bytes[0]);
-				using (System.Drawing.Image written = System.Drawing.Image.FromFile(Path.Combine(folder, name)))
+				using (System.Drawing.Bitmap written = new System.Drawing.Bitmap(Path.Combine(folder, name)))
+				{
 					Assert.Equal(new System.Drawing.Size(8, 4), written.Size);
+					// A white image stays white up to its corners: nothing from outside it is blended in.
+					Assert.Equal(System.Drawing.Color.White.ToArgb(), written.GetPixel(0, 0).ToArgb());
+					Assert.Equal(System.Drawing.Color.White.ToArgb(), written.GetPixel(7, 3).ToArgb());
+				}
 			}
 		}
 	}
