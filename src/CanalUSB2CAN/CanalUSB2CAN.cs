@@ -137,7 +137,12 @@ namespace CanalUSB2CAN
     public static extern Int32 CanalGetDllVersion();
 
     [DllImport("korlanusb2can.dll", EntryPoint = "CanalGetVendorString")]
-    public static extern string CanalGetVendorString(); //char*
+    private static extern IntPtr CanalGetVendorStringPtr(); //char*
+
+    public static string CanalGetVendorString()
+    {
+      return Marshal.PtrToStringAnsi(CanalGetVendorStringPtr());
+    }
 
     [DllImport("korlanusb2can.dll", EntryPoint = "CanalGetReceiveHandle")]
     public static extern Int32 CanalGetReceiveHandle
@@ -146,7 +151,12 @@ namespace CanalUSB2CAN
     );
 
     [DllImport("korlanusb2can.dll", EntryPoint = "CanalGetDriverInfo")]
-    public static extern string CanalGetDriverInfo(); //char*
+    private static extern IntPtr CanalGetDriverInfoPtr(); //char*
+
+    public static string CanalGetDriverInfo()
+    {
+      return Marshal.PtrToStringAnsi(CanalGetDriverInfoPtr());
+    }
 
     [DllImport("korlanusb2can.dll", EntryPoint = "CanalGetLevel")]
     public static extern Int32 CanalGetLevel(Int32 handle);
