@@ -86,6 +86,8 @@ void Update() { }", 0, out _);
 			design.codeScript = "int a;\nvoid Init() {\n  a = 3 +;\n}\nvoid Update() { }\n";
 			Assert.False(CodeControl.Compile(design, null));
 			Assert.False(design.compiled);
+			// Simulate and Publish find no half-built script to run.
+			Assert.Null(design.script);
 			ResultText error = Results.resultTextList.First(r => r.error);
 			Assert.Equal("Error: Assignment missing right value [Line 3, Column 5]", error.text);
 			Assert.Equal(3, error.line);
@@ -96,6 +98,7 @@ void Update() { }", 0, out _);
 			Assert.False(CodeControl.Compile(design, null));
 			error = Results.resultTextList.First(r => r.error);
 			Assert.Equal("Error: Expecting \")\" [Line 3, Column 14]", error.text);
+
 		}
 
 		[Fact]

@@ -21,6 +21,7 @@ namespace CodeScript
             // Records the outcome on the design so a failed compile also clears an earlier
             // success.
             design.compiled = result;
+            if (!result) design.script = null;
             return result;
         }
 
@@ -48,8 +49,8 @@ namespace CodeScript
 
             // Compile the script plus do type checking. This does not CG the code.
             Results.resultTextList.Clear();
-            // A fresh Script replaces the design's previous one before parsing, so after a failed
-            // compile design.script holds the partially built script, not null.
+            // A fresh Script replaces the design's previous one before parsing; Compile clears
+            // design.script again if this compile fails.
             Script script = new Script(design);
             design.script = script;
 
