@@ -99,6 +99,10 @@ void Update() { }", 0, out _);
 			error = Results.resultTextList.First(r => r.error);
 			Assert.Equal("Error: Expecting \")\" [Line 3, Column 14]", error.text);
 
+			// A decimal constant past 32 bits is an error, not a zero.
+			design.codeScript = "int a;\nvoid Init() { a = 4294967296; }\nvoid Update() { }\n";
+			Assert.False(CodeControl.Compile(design, null));
+			Assert.StartsWith("Error: Invalid decimal constant!", Results.resultTextList.First(r => r.error).text);
 		}
 
 		[Fact]

@@ -1815,7 +1815,7 @@ namespace CodeScript
 
         /// <summary>
         /// Accepts 'c', escaped '\c', 0x hexadecimal and decimal text. Text that fails the decimal
-        /// parse still returns true with a result of zero.
+        /// parse is reported as an error and returns false.
         /// </summary>
         public static bool ConstantToInt(string text, out int result)
         {
@@ -1856,7 +1856,11 @@ namespace CodeScript
                 }
             }
 
-            int.TryParse(text, out result);
+            if (!int.TryParse(text, out result))
+            {
+                Results.ShowError("Invalid decimal constant!");
+                return false;
+            }
             return true;
         }
 
