@@ -459,16 +459,17 @@ namespace CANcreate {
 			if (string.IsNullOrWhiteSpace(text)) {
 				return "1";
 			}
-			// Only the trailing digits are bumped. A non-digit is copied as is and the carry
-			// passes on to the left, so "A9" becomes "B0"? No: "A9" becomes "A0" with the carry
-			// still set, and a "1" is then put in front, giving "1A0".
+			// A non-digit is copied as is and the carry passes on to the left, so "1-9" becomes
+			// "2-0".
 			StringBuilder buffer = new StringBuilder(text);
 			bool carry = true;
+			int firstDigit = 0;
 			for (int i = buffer.Length - 1; i >= 0 && carry; i--) {
 				char c = buffer[i];
 				if (c >= '0' && c <= '9') {
 					if (c == '9') {
 						c = '0';
+						firstDigit = i;
 					}
 					else {
 						c++;
@@ -477,10 +478,10 @@ namespace CANcreate {
 				}
 				buffer[i] = c;
 			}
-			// A carry left over after every digit has been set to 0 adds a new leading digit, for
-			// example "99" to "100".
+			// A carry left over after every digit has been set to 0 adds a new digit before the
+			// first of them, for example "99" to "100" and "A9" to "A10".
 			if (carry) {
-				buffer.Insert(0, '1');
+				buffer.Insert(firstDigit, '1');
 			}
 			return buffer.ToString();
 		}
