@@ -62,13 +62,22 @@ namespace CANcreate
             // guard returns early.
             if (!active)
                 return;
-            if(serialPort == null)
+            SerialPort port = serialPort;
+            if(port == null)
                 return;
-            if(!serialPort.IsOpen)
+            if(!port.IsOpen)
                 return;
-            int count = serialPort.BytesToRead;
-            byte[] buffer = new byte[count];
-            serialPort.Read(buffer, 0, count);
+            byte[] buffer;
+            try
+            {
+                int count = port.BytesToRead;
+                buffer = new byte[count];
+                port.Read(buffer, 0, count);
+            }
+            catch(InvalidOperationException)
+            {
+                return;
+            }
             // serialQueue is shared with ReadValueSerial on the caller's thread; both access it
             // only under this lock.
             lock(serialQueue)
