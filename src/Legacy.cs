@@ -83,6 +83,8 @@ namespace CANcreate {
                             // something else
                             break;
                     }
+                } else if (letter == '{' || letter == '}') {
+                    sb.Append(letter, 2);
                 } else {
                     sb.Append(letter);
                 }
