@@ -51,7 +51,7 @@ namespace CANcreate
                 int length = GetAdjustedLength(buffer1.Length, offset);
                 sb.Clear();
                 sb.AppendFormat("Length: {0:n0} bytes", length);
-                sb.AppendFormat("      CRC: {0:X8}", CalculateCRC(buffer1, buffer1.Length, 2));
+                sb.AppendFormat("      CRC: {0:X8}", CalculateCRC(buffer1, buffer1.Length, offset));
                 sb.AppendFormat("      (Total {0:n0} bytes)", buffer1.Length);
                 detailsLabel.Text = sb.ToString();
                 lv.Columns.Add("Addr", 40);
@@ -129,8 +129,8 @@ namespace CANcreate
         }
 
         /// <summary>
-        /// With a nonzero offset, the checksum covers a copy of the buffer with the bytes at 0 and
-        /// 511 left out. A zero offset checksums the buffer as is.
+        /// With a nonzero offset, the checksum covers a copy of the buffer with the reserved bytes
+        /// that GetAdjustedLength drops left out. A zero offset checksums the buffer as is.
         /// </summary>
         public UInt32 CalculateCRC(byte[] mainBuffer, int mainCount, int eepromOffset)
         {
@@ -141,17 +141,18 @@ namespace CANcreate
             //
             // Create temporary buffer with EEPROM bytes removed.
             //
-            int length = GetAdjustedLength(mainCount, 2);
+            int length = GetAdjustedLength(mainCount, eepromOffset);
             // When no bytes remain, this fixed value is returned without calling CAN.CalculateCRC.
             if (length == 0) return 0xFFFFFFFF;
             byte[] eepromBuffer = new byte[length];
             for (int i = 0; i < length; i++)
             {
                 int c = i;
-                // Every index moves past position 0, and from 511 on it also moves past position
-                // 511. So i 0..509 reads bytes 1..510, and i 510 reads byte 512.
+                // Every index moves past position 0, and with an offset above 1 it also moves past
+                // position 511 from there on. So with 2, i 0..509 reads bytes 1..510 and i 510 reads
+                // byte 512.
                 if (c >= 0) c++;
-                if (c >= 511) c++;
+                if (eepromOffset > 1 && c >= 511) c++;
                 eepromBuffer[i] = mainBuffer[c];
             }
             return CAN.CalculateCRC(eepromBuffer, length);
