@@ -138,12 +138,22 @@ namespace CANcreate
 
             // Restarting on every character means a reply with no trailing CR is still logged once
             // the frames stop for 100 ms.
+            receiveTimer.Stop();
             receiveTimer.Start();
         }
 
         void receiveTimer_Tick(object sender, EventArgs e)
         {
             CommitText();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            updateTimer.Stop();
+            receiveTimer.Stop();
+            updateTimer.Dispose();
+            receiveTimer.Dispose();
+            base.OnFormClosed(e);
         }
 
         void CommitText()

@@ -98,6 +98,7 @@ namespace CANcreate
         {
             // Closes this form's receive queue so frames stop being queued for it.
             MessageQueue.CloseQueue(queueType);
+            updateTimer.Stop();
         }
 
         private void UpdateMessage(TCLightMsg msg)
