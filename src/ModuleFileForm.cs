@@ -596,6 +596,11 @@ namespace CANcreate
             receivePage1 = 0;
             AddMessage( "expectedReceiveCount = {0:n0} bytes  ({1:n0} packets)",
                 expectedReceiveCount, expectedReceivePackets );
+
+            if ( expectedReceiveCount == 0 )
+            {
+                ReceiveDataComplete();
+            }
         }
 
         private void targetListView_ColumnClick( object sender, ColumnClickEventArgs e )
@@ -717,6 +722,11 @@ namespace CANcreate
             bool slow = slowTransferCheckBox.Checked;
             double lastMs = 0;
 
+            if ( slow && !stopwatch.IsRunning )
+            {
+                stopwatch.Start();
+            }
+
             for ( count = 0; count < 64; count++ )
             {
                 // Length of data for this message.
@@ -738,7 +748,7 @@ namespace CANcreate
                 TCLightMsg msg = new TCLightMsg();
 
                 msg.MsgType = TPCANMessageType.PCAN_MESSAGE_STANDARD;
-                msg.ID = (uint)transmitIndex / 8;
+                msg.ID = (uint)(transmitIndex % canBufferSize) / 8;
                 msg.Len = (byte)m;
 
                 for( int i = 0; i < m; i++ )

@@ -328,6 +328,8 @@ namespace CANcreate.Tests
 				Get<TextBox>(form, "targetFilePath").Text = "/data";
 				Click(form, "setRemotePathButton_Click");
 				Assert.True(WaitFor(() => module.remotePath == "/data"));
+				// The empty folder's listing must end its receive, or the copy below never starts.
+				Click(form, "targetRefresh_Click");
 
 				Get<TextBox>(form, "sourceFilePath").Text = from;
 				form.RefreshSourceFiles();
@@ -346,6 +348,24 @@ namespace CANcreate.Tests
 				Click(form, "copyFromButton_Click");
 				Assert.True(WaitFor(() => File.Exists(Path.Combine(to, "hello.txt"))));
 				Assert.Equal("Hello from the test, over CAN.\n", File.ReadAllText(Path.Combine(to, "hello.txt")));
+
+				// Over 16 KB the frame IDs wrap at 0x800, as a standard ID must.
+				string big = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CANcreate.Tests.Big")).FullName;
+				byte[] data = Enumerable.Range(0, 20000).Select(i => (byte)(i % 251)).ToArray();
+				File.WriteAllBytes(Path.Combine(big, "big.bin"), data);
+				File.Delete(Path.Combine(to, "big.bin"));
+				Get<TextBox>(form, "sourceFilePath").Text = big;
+				form.RefreshSourceFiles();
+				Get<ListView>(form, "sourceListView").Items[0].Selected = true;
+				Click(form, "copyToButton_Click");
+				Assert.True(WaitFor(() => Lines(form).Count(line => line == "Write file complete successfully.") == 2, 10000));
+				Get<TextBox>(form, "sourceFilePath").Text = to;
+				Click(form, "targetRefresh_Click");
+				Assert.True(WaitFor(() => target.Items.Count == 2));
+				target.Items.Cast<ListViewItem>().Single(item => item.Text == "big.bin").Selected = true;
+				Click(form, "copyFromButton_Click");
+				Assert.True(WaitFor(() => File.Exists(Path.Combine(to, "big.bin")), 10000));
+				Assert.Equal(data, File.ReadAllBytes(Path.Combine(to, "big.bin")));
 			}
 			finally
 			{

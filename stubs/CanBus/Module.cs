@@ -166,6 +166,8 @@ namespace CanBus
 		Expect expect = Expect.None;
 		byte[] incoming;
 		int incomingCount;
+		long incomingPage;
+		uint lastIncomingID;
 		string writeName;
 		int writeSize;
 
@@ -185,13 +187,15 @@ namespace CanBus
 			expect = what;
 			incoming = new byte[count];
 			incomingCount = 0;
+			incomingPage = 0;
+			lastIncomingID = 0;
 			if (count == 0) DataComplete();
 		}
 
 		// Commands: 1 enable (d[2] = on), 2 list the remote folder, 3 write (d[2] name length,
 		// d[3..6] size), 6 read (d[2] name length), 8 set remote path (d[2] length). Names, paths and
-		// contents follow as standard frames, ID = byte offset / 8. With transfers disabled only 1 is
-		// answered.
+		// contents follow as standard frames, ID = (byte offset / 8) modulo 0x800. With transfers
+		// disabled only 1 is answered.
 		void FileCommand(byte[] d)
 		{
 			int command = d[1];
@@ -232,7 +236,10 @@ namespace CanBus
 
 		void ReceiveFileData(Frame frame)
 		{
-			long offset = (long)frame.ID * 8;
+			// IDs wrap at 0x800 (16 KB); frames come in order, so a smaller ID starts the next page.
+			if (frame.ID < lastIncomingID) incomingPage += 0x800 * 8;
+			lastIncomingID = frame.ID;
+			long offset = incomingPage + (long)frame.ID * 8;
 			for (int i = 0; i < frame.Len && offset + i < incoming.Length; i++)
 			{
 				incoming[offset + i] = frame.Data[i];

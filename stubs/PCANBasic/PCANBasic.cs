@@ -166,6 +166,8 @@ namespace Peak.Can.Basic
 			Channel c = Get(channel);
 			if (c == null) return TPCANStatus.PCAN_ERROR_INITIALIZE;
 			if (message.LEN > 8) return TPCANStatus.PCAN_ERROR_ILLPARAMVAL;
+			// A standard frame's ID has 11 bits.
+			if ((message.MSGTYPE & TPCANMessageType.PCAN_MESSAGE_EXTENDED) == 0 && message.ID > 0x7FF) return TPCANStatus.PCAN_ERROR_ILLPARAMVAL;
 			try
 			{
 				lock (c.writer)
