@@ -46,7 +46,8 @@ namespace CANcreate
 			Parse.WriteBoolean("WhiteLed", whiteLed);
 			Parse.WriteString("AuxIOType", auxIO.ToString());
 			Parse.WriteBoolean("RS485", rs485, false);
-			Parse.WriteInt32("Outputs", outputs, 0);
+			Parse.WriteInt32("Outputs", outputs, (auxIO == AuxIOType.None) ? 0 : 6);
+			Parse.WriteInt32("AuxInputs", auxInputs);
 			Parse.WriteBoolean("Backlight", backlight);
 			Parse.WriteBoolean("DoubleEepromOffset", doubleEepromOffset, false);
 			Parse.WriteString("Processor", processor, "");
@@ -75,8 +76,8 @@ namespace CANcreate
 			doubleEepromOffset = Parse.ReadBoolean("DoubleEepromOffset", false);
 			processor = Parse.ReadString("Processor", "");
 
-			// AuxInputs is read but never written by ToParse, so a module saved by WriteToXML
-			// falls back to this default (3 with aux I/O, 0 without) when read again.
+			// A Module element without AuxInputs falls back to this default (3 with aux I/O,
+			// 0 without).
 			auxInputs = Parse.ReadInt32("AuxInputs", (auxIO == AuxIOType.None) ? 0 : 3);
 
 			// Apply name changes
