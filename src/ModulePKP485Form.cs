@@ -1067,26 +1067,31 @@ namespace CANcreate
         /// </summary>
         void serialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            if (!serialPort.IsOpen) return;
+            SerialPort port = (SerialPort)sender;
+
+            if (!port.IsOpen) return;
 
             // Reads at most one buffer's worth per event (512 bytes); anything left stays in the
             // port and is picked up on a later DataReceived event.
-            int numBytesRead = Math.Min(receiveBufferSize, serialPort.BytesToRead);
+            int numBytesRead = Math.Min(receiveBufferSize, port.BytesToRead);
 
             if (numBytesRead <= 0) return;
 
             try
             {
-                serialPort.Read(receiveBuffer, 0, numBytesRead);
+                port.Read(receiveBuffer, 0, numBytesRead);
             }
 
             catch(Exception exception)
             {
-                // AddMessage and CloseSerialPort here run on the port's worker thread, not the UI
-                // thread.
-                AddMessage("Error reading serial data:");
-                AddMessage(exception.Message);
-                CloseSerialPort();
+                // AddMessage and CloseSerialPort are passed to the UI thread.
+                string message = exception.Message;
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    AddMessage("Error reading serial data:");
+                    AddMessage(message);
+                    CloseSerialPort();
+                });
                 return;
             }
 
