@@ -195,7 +195,13 @@ namespace CANcreate
                 // Each pass reads one top-level element. The header's '?' puts the parser back in
                 // None mode, so the header is skipped.
                 while (readPosition < readBuffer.Length)
+                {
+                    int startPosition = readPosition;
                     ParseElement(MainElementList);
+                    // A close tag with no open tag at top level is stepped over.
+                    if (readPosition == startPosition)
+                        readPosition += 2;
+                }
 
                 readBuffer = null;
                 return true;
@@ -261,6 +267,7 @@ namespace CANcreate
                             {
                                 valueString.AppendFormat("</{0}>", tagString.ToString());
                                 mode = ParseMode.Value;
+                                ended = false;
                             }
                         }
                         else

@@ -102,6 +102,12 @@ namespace CANcreate.Tests
 				Assert.True(doc.Save(false, true));
 				using (Doc reopened = Open(copy))
 					Assert.Equal(Describe(design), Describe(reopened.Design));
+
+				// A stray close tag after the design is stepped over, not read again forever.
+				File.AppendAllText(copy, "</Design>\n");
+				Assert.True(System.Threading.Tasks.Task.Run(() => Parse.ParseDocument(copy)).Wait(5000));
+				using (Doc reopened = Open(copy))
+					Assert.Equal(Describe(design), Describe(reopened.Design));
 			}
 			File.Delete(copy);
 		}
