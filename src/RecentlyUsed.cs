@@ -51,6 +51,9 @@ namespace CANcreate {
             for (int i = 0; i < recentList.Count; i++) {
                 Settings.WriteRegistryString(String.Format("{0}{1}", tag, i), recentList[i]);
             }
+            for (int i = recentList.Count; i < MaxCount; i++) {
+                Settings.WriteRegistryString(String.Format("{0}{1}", tag, i), "");
+            }
         }
 
         public void FromRegistry(string tag) {
@@ -61,6 +64,7 @@ namespace CANcreate {
             for (int i = 0; i < MaxCount; i++) {
                 item = Settings.ReadRegistryString(String.Format("{0}{1}", tag, i), null);
                 if (item == null) return;
+                if (item.Length == 0) continue;
                 recentList.Add(item);
             }
         }
