@@ -61,10 +61,10 @@ namespace CANcreate
                 // Create shortcut for CANconnect
                 WshShell shell = new WshShellClass();
 
-                string cparLinkLocation = "CANconnect.lnk";
+                string linkFileName = "CANconnect.lnk";
                 // Links go on the current user's desktop, which is the same place CleanShortcuts
                 // deletes them from.
-                string shortcutLocation = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + cparLinkLocation;
+                string shortcutLocation = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + linkFileName;
 
                 IWshShortcut shortcut = ((IWshShell3)shell).CreateShortcut(shortcutLocation) as IWshShortcut;
                 shortcut.TargetPath = Installer.canConnectFolder + "\\CANconnect.exe";
@@ -94,8 +94,8 @@ namespace CANcreate
                 // Create shortcut for PKP485
                 WshShell shell = new WshShellClass();
 
-                string cparLinkLocation = "PKP485.lnk";
-                string shortcutLocation = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + cparLinkLocation;
+                string linkFileName = "PKP485.lnk";
+                string shortcutLocation = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + linkFileName;
 
                 IWshShortcut shortcut = ((IWshShell3)shell).CreateShortcut(shortcutLocation) as IWshShortcut;
                 shortcut.TargetPath = Installer.canConnectFolder + "\\PKP485.exe";

@@ -67,13 +67,13 @@ namespace CANcreate.Designer
 		
 		public string GetDescription()
 		{
-			StringBuilder color = new StringBuilder();
+			StringBuilder description = new StringBuilder();
 
 			// Style and inversion are only named when a primary colour is set.
 			if (primaryColor != 0)
 			{
-				if (polarity) color.Append("Invert ");
-				color.AppendFormat("{0} ", (PkuStateStyle)style);
+				if (polarity) description.Append("Invert ");
+				description.AppendFormat("{0} ", (PkuStateStyle)style);
 			}
 
 			PkuColor primary = null, alternate = null;
@@ -81,9 +81,9 @@ namespace CANcreate.Designer
 			{
 				primary = design.GetColor(primaryColor);
 				if (primary == null)
-					color.AppendFormat("Color #{0}", primaryColor);
+					description.AppendFormat("Color #{0}", primaryColor);
 				else
-					color.Append(primary.description);
+					description.Append(primary.description);
 			}
 
 			if (design != null)
@@ -91,10 +91,10 @@ namespace CANcreate.Designer
 				alternate = design.GetColor(alternateColor);
 				// An alternate colour shows only for non-black colours and non-zero styles.
 				if (alternate != null && !alternate.isBlack && style != 0)
-					color.AppendFormat("/{0}", alternate.description);
+					description.AppendFormat("/{0}", alternate.description);
 			}
 
-			return color.ToString();
+			return description.ToString();
 		}
 
 		public override string ToString()

@@ -56,13 +56,13 @@ namespace CANcreate.Modules
             get
             {
                 if (burnInTimer == 0) return "";
-                int integer = (int)burnInTimer;
+                int seconds = (int)burnInTimer;
                 if (burnInTimer < 60)
-                    return string.Format("{0}s", integer);
+                    return string.Format("{0}s", seconds);
                 else if (burnInTimer < 3600)
-                    return string.Format("{0}:{1:00}", integer / 60, integer % 60);
+                    return string.Format("{0}:{1:00}", seconds / 60, seconds % 60);
                 else
-                    return string.Format("{0}:{1:00}:{2:00}", integer / 3600, (integer / 60) % 60, integer % 60);
+                    return string.Format("{0}:{1:00}:{2:00}", seconds / 3600, (seconds / 60) % 60, seconds % 60);
             }
         }
         public string dataText

@@ -262,7 +262,7 @@ namespace CANcreate.Modules
     {
       ListViewItem viewItem;
       PartInfo partInfo, lastPartInfo = null;
-      bool mix = false;
+      bool alternateBand = false;
       for (int i = 0; i < listView.Items.Count; i++)
       {
         viewItem = listView.Items[i];
@@ -278,7 +278,7 @@ namespace CANcreate.Modules
           else if (
             !partInfo.customerName.Equals(lastPartInfo.customerName, StringComparison.InvariantCultureIgnoreCase)
             ) newRow = true;
-          if (newRow) mix = !mix;
+          if (newRow) alternateBand = !alternateBand;
         }//end if
         // Selected rows get the highlight colours set here, so the selection still shows after the
         // band colour is applied.
@@ -289,7 +289,7 @@ namespace CANcreate.Modules
         }
         else
         {
-          viewItem.BackColor = mix ? Color.FromArgb(215, 255, 215) : Color.White;
+          viewItem.BackColor = alternateBand ? Color.FromArgb(215, 255, 215) : Color.White;
           viewItem.ForeColor = Color.Black;
         }//end else
         lastPartInfo = partInfo;
