@@ -221,8 +221,7 @@ namespace CANcreate {
 		}
 
 		public static Version GetVersion() {
-			Assembly assemblyVersion = Assembly.GetExecutingAssembly();
-			return assemblyVersion.GetName().Version;
+			return Assembly.GetExecutingAssembly().GetName().Version;
 		}
 
 		public static int GetBuildNumber() {

@@ -322,15 +322,13 @@ namespace CANcreate
 
         private int ReadValueSerial()
         {
-            int input;
             lock(serialQueue)
             {
                 if (serialQueue.Count == 0)
                     return -1;
-                byte bth = serialQueue[0];
+                byte value = serialQueue[0];
                 serialQueue.RemoveAt(0);
-                input = (int)bth;
-                return input;
+                return value;
             }
         }
         private int ReadValueFTDI()

@@ -172,11 +172,10 @@ namespace CanalUSB2CAN
 
     public Int32 Connect()
     {
-      String uniqueUrTel = serialNumber;
       // The config string has the form "serial ; speed", for example "FE3A5498 ; 250". A positive
       // return is a valid handle and a negative one is an error code. Either way, it is stored in
       // handle.
-      handle = CanalInterop.CanalOpen(uniqueUrTel + " ; " + speed, 0);
+      handle = CanalInterop.CanalOpen(serialNumber + " ; " + speed, 0);
       // Starts the pacing interval, so the first Send after connecting also waits about 0.95 ms.
       stopwatch.Restart();
 
@@ -222,9 +221,7 @@ namespace CanalUSB2CAN
       // send attempt, whether or not it succeeds.
       stopwatch.Restart();
 
-      CanalResult returnValue = (CanalResult)CanalInterop.CanalSend(handle, ref msg);
-
-      return returnValue;
+      return (CanalResult)CanalInterop.CanalSend(handle, ref msg);
     }
 
     public CanalResult Receive(out CanalMsg msg)
