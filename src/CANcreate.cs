@@ -152,7 +152,7 @@ namespace CANcreate
 
             // Swallowing the double-click here stops the base ListView from handling it, so only
             // AltMouseDoubleClick sees it.
-            if (m.Msg == 0x203) // WM_LButtonDBLCLICK
+            if (m.Msg == 0x203) // WM_LBUTTONDBLCLK
             {
                 ListViewDoubleClick();
             }
