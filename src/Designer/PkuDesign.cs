@@ -91,15 +91,15 @@ namespace CANcreate.Designer
                     // primary colors #0-7
                     if (index == 7)
                     {
-                        colorList[index].W = 100; // white
+                        colorList[index].W = PkuColor.Full; // white
                     }
                     else
                     {
                         // Bits 0, 1 and 2 of the index choose red, green and blue, so index 3 is
                         // red plus green and index 6 is green plus blue.
-                        colorList[index].R = (index & 1) != 0 ? 100 : 0;
-                        colorList[index].G = (index & 2) != 0 ? 100 : 0;
-                        colorList[index].B = (index & 4) != 0 ? 100 : 0;
+                        colorList[index].R = (index & 1) != 0 ? PkuColor.Full : 0;
+                        colorList[index].G = (index & 2) != 0 ? PkuColor.Full : 0;
+                        colorList[index].B = (index & 4) != 0 ? PkuColor.Full : 0;
                     }
                 }
                 else if (index < MaxSwitches)
@@ -107,7 +107,7 @@ namespace CANcreate.Designer
                     // secondary colors #8-15
                     if (index == 15)
                     {
-                        colorList[index].W = 50; // mid-level white
+                        colorList[index].W = PkuColor.Half; // mid-level white
                     }
                     else if (index == 8)
                     {
@@ -117,9 +117,9 @@ namespace CANcreate.Designer
                     {
                         // Same bit pattern as the primary colours at half level; index 9 is red at
                         // 50 and index 14 is green plus blue at 50.
-                        colorList[index].R = (index & 1) != 0 ? 50 : 0;
-                        colorList[index].G = (index & 2) != 0 ? 50 : 0;
-                        colorList[index].B = (index & 4) != 0 ? 50 : 0;
+                        colorList[index].R = (index & 1) != 0 ? PkuColor.Half : 0;
+                        colorList[index].G = (index & 2) != 0 ? PkuColor.Half : 0;
+                        colorList[index].B = (index & 4) != 0 ? PkuColor.Half : 0;
                     }
                 }
             }
@@ -424,7 +424,7 @@ namespace CANcreate.Designer
             }
             else
             {
-                activeHighEnable = 0x07;
+                activeHighEnable = defaultActiveHighEnable;
             }
 
             return true;
