@@ -487,20 +487,20 @@ namespace CANcreate
                                     // comes from the right half of the image and the filled bottom
                                     // from the left half. For example, with constant 100, value 25
                                     // and y=80, the empty part is 60 and the filled part is 20.
-                                    int xsize1 = (part.constant - part.simulatorValue) * y / part.constant;
-                                    int xsize2 = y - xsize1;
+                                    int emptyHeight = (part.constant - part.simulatorValue) * y / part.constant;
+                                    int filledHeight = y - emptyHeight;
                                     int imagesource1 = (part.constant - part.simulatorValue) * texture.Height / part.constant;
                                     int imagesource2 = texture.Height - imagesource1;
-                                    if (xsize1 > 0)
+                                    if (emptyHeight > 0)
                                     {
                                         Render.Draw(texture, new Rectangle(target.X, target.Y, x,
-                                            xsize1), new Rectangle(texture.Width / 2, 0, texture.Width / 2,
+                                            emptyHeight), new Rectangle(texture.Width / 2, 0, texture.Width / 2,
                                             imagesource1), MyColor.White);
                                     }
-                                    if (xsize2 > 0)
+                                    if (filledHeight > 0)
                                     {
-                                        Render.Draw(texture, new Rectangle(target.X, target.Y + xsize1,
-                                            x, xsize2), new Rectangle(0, imagesource1, texture.Width / 2,
+                                        Render.Draw(texture, new Rectangle(target.X, target.Y + emptyHeight,
+                                            x, filledHeight), new Rectangle(0, imagesource1, texture.Width / 2,
                                             imagesource2), MyColor.White);
                                     }
                                 }

@@ -329,14 +329,13 @@ namespace CANcreate
 			{
 				// Panning moves the scroll position opposite to the mouse movement. The last mouse
 				// point is stored every move, so each delta is counted once.
-				System.Drawing.Point apos = this.AutoScrollPosition;
-				int tmpX = -apos.X;
-				int tmpY = -this.AutoScrollPosition.Y;
-				tmpX -= (e.X - mouseDragPanX);
-				tmpY -= (e.Y - mouseDragPanY);
+				int scrollX = -this.AutoScrollPosition.X;
+				int scrollY = -this.AutoScrollPosition.Y;
+				scrollX -= (e.X - mouseDragPanX);
+				scrollY -= (e.Y - mouseDragPanY);
 				mouseDragPanX = e.X;
 				mouseDragPanY = e.Y;
-				AutoScrollPosition = new System.Drawing.Point(tmpX, tmpY);
+				AutoScrollPosition = new System.Drawing.Point(scrollX, scrollY);
 			}
 
 			// mousePosition changes only when the snapped grid point changes, so repaint and the
@@ -1194,34 +1193,34 @@ namespace CANcreate
 
 		public bool SaveAs()
 		{
-			SaveFileDialog openFileDialog = new SaveFileDialog();
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
 
-			openFileDialog.Title = "Save CANcreate Document";
+			saveFileDialog.Title = "Save CANcreate Document";
 			if (filename == "Untitled" || string.IsNullOrWhiteSpace(filename))
 			{
-				openFileDialog.FileName = "*.ccs";
+				saveFileDialog.FileName = "*.ccs";
 			}
 			else
 			{
-				openFileDialog.FileName = filename;
+				saveFileDialog.FileName = filename;
 			}
-			openFileDialog.Filter = "CANcreate Files|*.ccs";
-			openFileDialog.RestoreDirectory = true;
-			openFileDialog.AddExtension = true;
+			saveFileDialog.Filter = "CANcreate Files|*.ccs";
+			saveFileDialog.RestoreDirectory = true;
+			saveFileDialog.AddExtension = true;
 
-			string dir = System.IO.Path.GetDirectoryName(openFileDialog.FileName);
+			string dir = System.IO.Path.GetDirectoryName(saveFileDialog.FileName);
 			if(string.IsNullOrWhiteSpace(dir))
 			{
-				openFileDialog.InitialDirectory = Application.StartupPath;
+				saveFileDialog.InitialDirectory = Application.StartupPath;
 			}
 			else
 			{
-				openFileDialog.InitialDirectory = dir;
+				saveFileDialog.InitialDirectory = dir;
 			}
 
-			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			if (saveFileDialog.ShowDialog() == DialogResult.OK)
 			{
-				filename = openFileDialog.FileName;
+				filename = saveFileDialog.FileName;
 				return Save(false, true);
 			}
 

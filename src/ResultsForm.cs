@@ -39,10 +39,10 @@ namespace CANcreate
             // Number of whole rows visible; e.g. a 396-pixel-high list with 14-pixel items shows
             // 28 rows. Scrolling needs the client size, which is final only once the form is
             // shown.
-            int itemCount = this.results.ClientSize.Height / this.results.ItemHeight;
+            int visibleRowCount = this.results.ClientSize.Height / this.results.ItemHeight;
             // Puts the newest entry in view; with 100 items and 28 rows, TopIndex becomes 73.
             // ListBox clamps negative or too-large values.
-            this.results.TopIndex = this.results.Items.Count - itemCount + 1;
+            this.results.TopIndex = this.results.Items.Count - visibleRowCount + 1;
         }
 
         private void results_MouseDoubleClick(object sender, MouseEventArgs e)

@@ -100,11 +100,11 @@ namespace CANcreate
                 size = Render.MeasureString(Render.font1, text) * textScale;
                 size.Y *= 0.85f;
 
-                int labelCount = startCount + design.GetPositionPinCount(segment.start, segment.page);
-                int labelCount2 = finishCount + design.GetPositionPinCount(segment.finish, segment.page);
+                int startConnectionCount = startCount + design.GetPositionPinCount(segment.start, segment.page);
+                int finishConnectionCount = finishCount + design.GetPositionPinCount(segment.finish, segment.page);
                 // A label goes beside a loose end of a horizontal segment, pushed outward away
                 // from the line; otherwise it is centred above the midpoint.
-                if (labelCount == 1 && segment.start.Y == segment.finish.Y)
+                if (startConnectionCount == 1 && segment.start.Y == segment.finish.Y)
                 {
                     pos = segment.start.ToVector2();
                     pos.Y -= size.Y * 0.5f;
@@ -117,7 +117,7 @@ namespace CANcreate
                         pos.X += 1f;
                     }
                 }
-                else if (labelCount2 == 1 && segment.start.Y == segment.finish.Y)
+                else if (finishConnectionCount == 1 && segment.start.Y == segment.finish.Y)
                 {
                     pos = segment.finish.ToVector2();
                     pos.Y -= size.Y * 0.5f;
