@@ -87,7 +87,7 @@ namespace CANcreate
 			// 
 			// listView
 			// 
-			listView.Anchor = (AnchorStyles)(AnchorStyles.Top|AnchorStyles.Bottom|AnchorStyles.Left|AnchorStyles.Right);
+			listView.Anchor = AnchorStyles.Top|AnchorStyles.Bottom|AnchorStyles.Left|AnchorStyles.Right;
 			listView.Cursor = Cursors.Default;
 			listView.HideSelection = false;
 			listView.Location = new Point(3,12);

@@ -923,17 +923,17 @@ namespace CANcreate
                     // The background argument carries flags above the colour: bit 16 for
                     // transparent, bit 17 for zero padding, and the decimal position from bit 18.
                     // For example, decimalPos 2 with padding adds 0x20000 | 0x80000.
-                    pixel = (int)(pixel | (65536));
+                    pixel = pixel | 65536;
                 }
 
                 if (part.padZeros)
                 {
-                    pixel = (int)(pixel | (131072));
+                    pixel = pixel | 131072;
                 }
 
                 if (part.decimalPos > 0)
                 {
-                    pixel = (int)(pixel | part.decimalPos << 18);
+                    pixel = pixel | part.decimalPos << 18;
                 }
 
                 stringBuilder.Append(String.Format(" {0} {1} {2} {3} {4} {5}", part.draw.X, part.draw.Y, part.drawPage, width, Render.ColorToPixel(part.color), pixel));
@@ -945,7 +945,7 @@ namespace CANcreate
 
                 if (part.transparent)
                 {
-                    pixel = (int)(pixel | (65536));
+                    pixel = pixel | 65536;
                 }
 
                 stringBuilder.Append(String.Format(" {0} {1} {2} {3} {4} {5} {6}",

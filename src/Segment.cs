@@ -122,8 +122,7 @@ namespace CANcreate
                 var pt = GetClosestPointOnSegment(point);
                 var off = point - pt;
 
-                int d = off.Length();
-                if (d < 10)
+                if (off.Length() < 10)
                 {
                     return true;
                 }
@@ -194,8 +193,7 @@ namespace CANcreate
                 return finish;
             }
 
-            Vector2 p3 = start.ToVector2() + delta * d2;
-            return new Position(p3);
+            return new Position(start.ToVector2() + delta * d2);
         }
 
         public void CopyTo(Segment target)
