@@ -66,10 +66,9 @@ namespace CANcreate
         public Texture2D displayBackground;
         public bool firstMove;
         /// <summary>
-        /// Its 256 entries are zeroed by ResetDocument; the length must stay 256 to match that
-        /// loop.
+        /// Its entries are zeroed by ResetDocument.
         /// </summary>
-        public int[] simulateMemory = new int[256];
+        public int[] simulateMemory = new int[Simulator.maxMemory];
         public List<Undo> undoList = new List<Undo>();
         /// <summary>
         /// Position in undoList of the state currently shown. UpdateUndo drops every entry after it
@@ -104,7 +103,7 @@ namespace CANcreate
             messageList.Clear();
             documentGuid = Guid.NewGuid();
             creatorGuid = Settings.guid;
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < Simulator.maxMemory; i++)
             {
                 simulateMemory[i] = 0;
             }
@@ -2078,7 +2077,7 @@ namespace CANcreate
                 Parse.WriteBoolean("DisableOverflow", part.disableOverflow, false);
                 Parse.WriteBoolean("Tenths", part.tenths, false);
                 Parse.WriteBoolean("Vertical", part.vertical, false);
-                Parse.WriteString("Font", ((object)part.font).ToString(), "Large");
+                Parse.WriteString("Font", part.font.ToString(), "Large");
                 Parse.WriteInt32("Decimal", part.decimalPos, 0);
                 Parse.WriteStartElement("Pins");
                 foreach (Pin pin in part.pinList)
@@ -2260,9 +2259,9 @@ namespace CANcreate
                 part.height = Parse.ReadInt32("Height", 0);
                 part.canID = (uint)Parse.ReadInt32("CanID", 0);
                 part.canMask = (uint)Parse.ReadInt32("CanMask", 0x1FFFFFFF);
-                part.drawPage = (int)Parse.ReadInt32("DrawPage", 0);
-                part.constant = (int)Parse.ReadInt32("Constant", 0);
-                part.timer = (int)Parse.ReadInt32("Timer", 0);
+                part.drawPage = Parse.ReadInt32("DrawPage", 0);
+                part.constant = Parse.ReadInt32("Constant", 0);
+                part.timer = Parse.ReadInt32("Timer", 0);
                 part.image = Parse.ReadString("Image", "");
                 part.route = Parse.ReadInt32("Route", -1);
                 j = Parse.ReadInt32("Red", 255);
