@@ -18,7 +18,7 @@ namespace CodeScript
         // Expression Parser
         // -------------------------------------------------------------------
 
-        public static int OpPrecedent(Token token)
+        public static int OpPrecedence(Token token)
         {
             if (token.type == TokenType.Cast)
                 return 3;
@@ -420,8 +420,8 @@ namespace CodeScript
                             // rank, while right-associative ones, such as assignment and unary
                             // operators, do not.
                             if ((top.type == TokenType.Operator || top.type == TokenType.Cast) &&
-                                ((OpLeftAssoc(token) && (OpPrecedent(token) >= OpPrecedent(top))) ||
-                                (OpPrecedent(token) > OpPrecedent(top))))
+                                ((OpLeftAssoc(token) && (OpPrecedence(token) >= OpPrecedence(top))) ||
+                                (OpPrecedence(token) > OpPrecedence(top))))
                             {
                                 outputList.Add(top);
                                 list_operators.Pop();
@@ -758,7 +758,7 @@ namespace CodeScript
             debugText.Clear();
 
             List<byte> bytecode = method.bytecode;
-            int varSize, arraySize;
+            int varSize, elementSize;
             SafeStack<Value> valueStack = new SafeStack<Value>(Value.Empty);
             Scope localScope = method.localScope;
             Scope globalScope = method.script.globalScope;
@@ -789,7 +789,7 @@ namespace CodeScript
                 return false;
 
             Token gotoToken;
-            int textIndex;
+            int methodIndex;
             Statement loopStatement;
             StatementGroup newGroup;
             List<Statement> caseStatementList;
@@ -916,12 +916,12 @@ namespace CodeScript
                     if (variable.isPointer)
                     {
                         if (variable.isArray)
-                            arraySize = Variable.GetTypeSize(VariableType.VoidPtr);
+                            elementSize = Variable.GetTypeSize(VariableType.VoidPtr);
                         else
-                            arraySize = Variable.GetTypeSize(Variable.Dereference(variable.type));
+                            elementSize = Variable.GetTypeSize(Variable.Dereference(variable.type));
                     }
                     else
-                        arraySize = variable.typeSize;
+                        elementSize = variable.typeSize;
 
 
                     // Schematic variables skip the scaling, so their index is added to the base
@@ -929,7 +929,7 @@ namespace CodeScript
                     if (!variable.isSchematic)
                     {
                         // push array typesize
-                        switch (arraySize)
+                        switch (elementSize)
                         {
                             case 2:
                                 bytecode.Add((byte)OpCode.MulC2);
@@ -940,12 +940,12 @@ namespace CodeScript
                             case 1:
                                 break;
                             default:
-                                PushConstant(bytecode, arraySize);
+                                PushConstant(bytecode, elementSize);
                                 bytecode.Add((byte)OpCode.Mul);
                                 break;
                         }
                         if (showDebugText)
-                            debugText.AppendFormat(" (Idx{0})", arraySize);
+                            debugText.AppendFormat(" (Idx{0})", elementSize);
                     }
 
                     // push array base
@@ -984,7 +984,7 @@ namespace CodeScript
                     }
                     else
                     {
-                        PushValueFromPopAddress(bytecode, arraySize);
+                        PushValueFromPopAddress(bytecode, elementSize);
                         valueStack.Push(new Value(variable.name, variable.type, false));
                     }
                 }
@@ -1353,7 +1353,7 @@ namespace CodeScript
                             Results.ShowOutput("Warning: The method \"{0}\" is not supported by this target platform", callMethod.name);
                     }
 
-                    textIndex = callMethod.index;
+                    methodIndex = callMethod.index;
                     int minParameters = callMethod.parameterList.Count;
 
                     if (token.count > minParameters)
@@ -1408,8 +1408,8 @@ namespace CodeScript
 
                     // Method index is written as two little-endian bytes, so only indexes up to
                     // 65535 fit.
-                    bytecode.Add((byte)textIndex);
-                    bytecode.Add((byte)(textIndex >> 8));
+                    bytecode.Add((byte)methodIndex);
+                    bytecode.Add((byte)(methodIndex >> 8));
                     if (!lastToken)
                     {
                         if (callMethod.returnType == VariableType.Void)

@@ -39,7 +39,7 @@ namespace CodeScript
 			int iX, iY, iZ, iValue;
 			uint uiValue;
 			byte opcode;
-			int addressValue;
+			int opcodeAddress;
 			short jumpValue;
 			List<byte> bytecode = method.bytecode;
 			Memory memory = method.script.memory;
@@ -74,7 +74,7 @@ namespace CodeScript
 				}
 
 				opcode = bytecode[pc];
-				addressValue = pc;
+				opcodeAddress = pc;
 
 				switch (opcode)
 				{
@@ -362,7 +362,7 @@ namespace CodeScript
 						// The jump offset is relative to the opcode's own address; the trailing -1
 						// cancels the pc++ at the loop end. Example: opcode at 20 with offset -8
 						// sets pc to 11, and execution resumes at 12.
-						pc = addressValue + jumpValue - 1;
+						pc = opcodeAddress + jumpValue - 1;
 						break;
 
 					case 81:	// jump if zero
@@ -372,7 +372,7 @@ namespace CodeScript
 						jumpValue |= (short)(bytecode[pc] << 8);
 						iX = localFrame.Pop();
 						if (iX == 0)
-							pc = addressValue + jumpValue - 1;
+							pc = opcodeAddress + jumpValue - 1;
 						break;
 
 					case 82:	// jump if not zero
@@ -382,7 +382,7 @@ namespace CodeScript
 						jumpValue |= (short)(bytecode[pc] << 8);
 						iX = localFrame.Pop();
 						if (iX != 0)
-							pc = addressValue + jumpValue - 1;
+							pc = opcodeAddress + jumpValue - 1;
 						break;
 
 					case 83:	// absolute jump
@@ -516,7 +516,7 @@ namespace CodeScript
 				if (enableOutput)
 				{
 					// "trace"
-					Results.ShowOutputDebug("{0,3} - {1:X2} ", addressValue, opcode);
+					Results.ShowOutputDebug("{0,3} - {1:X2} ", opcodeAddress, opcode);
 					Results.ShowOutputDebug(localFrame.AppendStack());
 					Results.ShowOutputDebug("\n");
 				}
@@ -634,7 +634,7 @@ namespace CodeScript
 			int parameterIndex = parameterNumber - 1;
 			Variable variable;
 			int value;
-			int sp;
+			int parameterAddress;
 			int returnValue;
 			// Arguments were pushed first-to-last, so they are popped last-to-first into each
 			// parameter's address inside the new area.
@@ -642,8 +642,8 @@ namespace CodeScript
 			{
 				variable = callMethod.parameterList[i];
 				value = localFrame.Pop();
-				sp = memory.stackPointer + variable.address;
-				memory.SetValue(sp, variable.typeSize, value);
+				parameterAddress = memory.stackPointer + variable.address;
+				memory.SetValue(parameterAddress, variable.typeSize, value);
 			}
 
 			returnValue = 0;

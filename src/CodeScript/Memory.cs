@@ -293,10 +293,10 @@ namespace CodeScript
         /// </summary>
         public string GetString(Method method, int address)
         {
-            var orig = address;
-            if (orig < 0)
+            var position = address;
+            if (position < 0)
             {
-                script.Trace("{1} [ReadAccessViolation] GetString({0})", orig, Interpret.GetDebugLineColumnText());
+                script.Trace("{1} [ReadAccessViolation] GetString({0})", position, Interpret.GetDebugLineColumnText());
                 return "";
             }
 
@@ -307,12 +307,12 @@ namespace CodeScript
             { 
                 this.script.CheckArrayBounds(method, address, index);
 
-                if (orig >= memoryBufferSize)
+                if (position >= memoryBufferSize)
                 {
                     break;
                 }
 
-                var ch = memoryBuffer[orig];
+                var ch = memoryBuffer[position];
                 if (ch == 0)
                 {
                     break;
@@ -320,12 +320,12 @@ namespace CodeScript
 
                 sb.Append((char)ch);
                 ++index;
-                ++orig;
+                ++position;
             }
 
-            if (orig >= memoryBufferSize)
+            if (position >= memoryBufferSize)
             {
-                script.Trace("{1} [ReadAccessViolation] GetString({0})", orig, Interpret.GetDebugLineColumnText());
+                script.Trace("{1} [ReadAccessViolation] GetString({0})", position, Interpret.GetDebugLineColumnText());
             }
 
             return sb.ToString();
@@ -337,10 +337,10 @@ namespace CodeScript
         /// </summary>
         public bool SetString(Method method, int address, string text)
         {
-            var orig = address;
-            if (orig < 0)
+            var position = address;
+            if (position < 0)
             {
-                script.Trace("{2} [WriteAccessViolation] SetString({0},{1})", orig, text, Interpret.GetDebugLineColumnText());
+                script.Trace("{2} [WriteAccessViolation] SetString({0},{1})", position, text, Interpret.GetDebugLineColumnText());
                 return false;
             }
 
@@ -349,23 +349,23 @@ namespace CodeScript
             {
                 this.script.CheckArrayBounds(method, address, index);
 
-                if (orig >= memoryBufferSize)
+                if (position >= memoryBufferSize)
                 {
                     break;
                 }
 
-                memoryBuffer[orig] = (byte)text[index];
+                memoryBuffer[position] = (byte)text[index];
                 ++index;
-                ++orig;
+                ++position;
             }
 
-            if (orig >= memoryBufferSize)
+            if (position >= memoryBufferSize)
             {
-                script.Trace("{2} [WriteAccessViolation] SetString({0},{1})", orig, text, Interpret.GetDebugLineColumnText());
+                script.Trace("{2} [WriteAccessViolation] SetString({0},{1})", position, text, Interpret.GetDebugLineColumnText());
                 return false;
             }
 
-            memoryBuffer[orig] = 0;
+            memoryBuffer[position] = 0;
             return true;
         }
     }

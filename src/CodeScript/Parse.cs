@@ -519,7 +519,7 @@ namespace CodeScript
             defineList.Clear();
 
             StringBuilder input = new StringBuilder(end);
-            StringBuilder debug = new System.Text.StringBuilder();
+            StringBuilder directiveLine = new System.Text.StringBuilder();
             
             //preprocessor
             bool need_start_of_line = true;
@@ -533,7 +533,7 @@ namespace CodeScript
                     // are passed through as normal text.
                     if (clean_output[i] == '#')
                     {
-                        debug.Clear();
+                        directiveLine.Clear();
                         while (i < end)
                         {
                             if (clean_output[i] == '\n')
@@ -545,10 +545,10 @@ namespace CodeScript
                                 ++i;
                                 continue;
                             }
-                            debug.Append(clean_output[i]);
+                            directiveLine.Append(clean_output[i]);
                             ++i;
                         }
-                        String[] words = debug.ToString().Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                        String[] words = directiveLine.ToString().Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
                         for(j=0; j<words.Length; ++j)
                         {
                             words[j] = words[j].Trim();

@@ -48,7 +48,7 @@ namespace CodeScript {
             // add (replace) strings with constants
             List<Token> statement = new List<Token>();
             Queue<Token> queue = new Queue<Token>();
-            int i, j;
+            int i, braceDepth;
             int line = 1;
             int count = tokenList.Count;
 
@@ -120,7 +120,7 @@ namespace CodeScript {
 
 
             // separate by code lines
-            j = 0;
+            braceDepth = 0;
             while(queue.Count > 0) {
                 Token token = queue.Dequeue();
 
@@ -132,7 +132,7 @@ namespace CodeScript {
                 // A semicolon ends a statement only at brace depth zero. Those top-level
                 // statements are global declarations, while anything inside braces is collected
                 // whole until its braces close.
-                if(j == 0 && token.type == TokenType.Semicolon) {
+                if(braceDepth == 0 && token.type == TokenType.Semicolon) {
                     if(!ParseStatement(statement))
                         return false;
 
@@ -143,11 +143,11 @@ namespace CodeScript {
                 // Brace depth is tracked so that the closing brace that brings depth back to zero
                 // ends a complete method body.
                 if(token.type == TokenType.LeftBrace)
-                    j++;
+                    braceDepth++;
 
                 if(token.type == TokenType.RightBrace) {
-                    j--;
-                    if(j == 0) {
+                    braceDepth--;
+                    if(braceDepth == 0) {
                         // The method is given the next list position as its provisional index,
                         // which is replaced after sorting.
                         Method method = new Method(this, methodList.Count);
@@ -157,7 +157,7 @@ namespace CodeScript {
                         methodList.Add(method);
                         statement.Clear();
                     }
-                    else if(j < 0) {
+                    else if(braceDepth < 0) {
                         Results.ShowError("Found unexpected closing brace");
                         return false;
                     }
@@ -167,7 +167,7 @@ namespace CodeScript {
 
             // Tokens still open when input ends are reported as an unclosed brace before any check
             // for leftover code.
-            if(j > 0) {
+            if(braceDepth > 0) {
                 Results.ShowError("Open brace without closing brace detected");
                 return false;
             }
