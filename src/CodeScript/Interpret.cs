@@ -546,9 +546,7 @@ namespace CodeScript
 			// check for native call
 			if (index >= script.methodList.Count)
 			{
-				int nativeX = index;
-
-				switch (nativeX)
+				switch (index)
 				{
 					// script super-set functions
 					case 50000: return GraphicsDrawBitmap(originMethod, memory, localFrame);
@@ -630,8 +628,7 @@ namespace CodeScript
 			memory.stackPointer -= callMethod.localScope.stackSize;
 			Frame callFrame = new Frame(memory.stackPointer);
 
-			int parameterNumber = callMethod.parameterList.Count;
-			int parameterIndex = parameterNumber - 1;
+			int parameterIndex = callMethod.parameterList.Count - 1;
 			Variable variable;
 			int value;
 			int parameterAddress;
