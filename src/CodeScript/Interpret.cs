@@ -115,13 +115,13 @@ namespace CodeScript
 						localFrame.Push(7);
 						break;
 
-					case 10:	// const u8
+					case (byte)OpCode.PushByte:	// const u8
 						pc++;
 						// The single operand byte is pushed unsigned, so 0xFF pushes 255.
 						localFrame.Push(bytecode[pc]);
 						break;
 
-					case 11:	// const u16
+					case (byte)OpCode.PushUShort:	// const u16
 						pc++;
 						// The 16-bit constant is little-endian and zero-extended; bytes 0x34 0x12
 						// push 0x1234 (4660), never a negative value.
@@ -131,7 +131,7 @@ namespace CodeScript
 						localFrame.Push((int)(uiValue));
 						break;
 
-					case 12:	// const x32
+					case (byte)OpCode.PushInt:	// const x32
 						pc++;
 						// The 32-bit constant is little-endian; bytes 0xFF 0xFF 0xFF 0xFF push -1
 						// after the unsigned-to-int cast.
@@ -145,23 +145,23 @@ namespace CodeScript
 						localFrame.Push((int)uiValue);
 						break;
 
-					case 16:	// global pointer
+					case (byte)OpCode.PushSP:	// global pointer
 						localFrame.Push(memory.stackPointer);
 						break;
 
-					case 17:	// global index
+					case (byte)OpCode.AddSP:	// global index
 						iX = localFrame.Pop();
 						localFrame.Push(iX + memory.stackPointer);
 						break;
 
-					case 22:	// dup
+					case (byte)OpCode.Dup:	// dup
 						iX = localFrame.Peek();
 						localFrame.Push(iX);
 						break;
 
 					// Pops x then y and pushes y, x, y: the value under the top is copied onto the
 					// top.
-					case 23:	// dup2
+					case (byte)OpCode.Over:	// dup2
 						iX = localFrame.Pop();
 						iY = localFrame.Pop();
 						localFrame.Push(iY);
@@ -171,7 +171,7 @@ namespace CodeScript
 
 					// Pops three and pushes them back in order plus a copy of the third from the
 					// top.
-					case 24:	// dup3
+					case (byte)OpCode.Dup3:	// dup3
 						iX = localFrame.Pop();
 						iY = localFrame.Pop();
 						iZ = localFrame.Pop();
@@ -181,41 +181,41 @@ namespace CodeScript
 						localFrame.Push(iZ);
 						break;
 
-					case 25:	// pop
+					case (byte)OpCode.Drop:	// pop
 						localFrame.Pop();
 						break;
 
-					case 26:	// pop2
+					case (byte)OpCode.Drop2:	// pop2
 						localFrame.Pop();
 						localFrame.Pop();
 						break;
 
-					case 27:	// swap
+					case (byte)OpCode.Swap:	// swap
 						iX = localFrame.Pop();
 						iY = localFrame.Pop();
 						localFrame.Push(iX);
 						localFrame.Push(iY);
 						break;
 
-					case 33:	// add
+					case (byte)OpCode.Add:	// add
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX + iY);
 						break;
 
-					case 34:	// sub
+					case (byte)OpCode.Sub:	// sub
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX - iY);
 						break;
 
-					case 35:	// mul
+					case (byte)OpCode.Mul:	// mul
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX * iY);
 						break;
 
-					case 36:	// div
+					case (byte)OpCode.Div:	// div
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						// Division and modulo by zero yield 0 instead of throwing, so scripts keep
@@ -223,31 +223,31 @@ namespace CodeScript
 						localFrame.Push(iY != 0 ? iX / iY : 0);
 						break;
 
-					case 37:	// mod
+					case (byte)OpCode.Mod:	// mod
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iY != 0 ? iX % iY : 0);
 						break;
 
-					case 38:	// and
+					case (byte)OpCode.And:	// and
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX & iY);
 						break;
 
-					case 39:	// xor
+					case (byte)OpCode.Xor:	// xor
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX ^ iY);
 						break;
 
-					case 40:	// or
+					case (byte)OpCode.Or:	// or
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX | iY);
 						break;
 
-					case 41:	// shift left
+					case (byte)OpCode.Lsh:	// shift left
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						// C# masks the shift count to its low five bits, so a count of 33 shifts
@@ -255,103 +255,103 @@ namespace CodeScript
 						localFrame.Push(iX << iY);
 						break;
 
-					case 42:	// shift right
+					case (byte)OpCode.Rsh:	// shift right
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						// This is an arithmetic shift; negative values keep their sign bit.
 						localFrame.Push(iX >> iY);
 						break;
 
-					case 43:	// complement
+					case (byte)OpCode.Neg:	// complement
 						iX = localFrame.Pop();
 						localFrame.Push(~iX);
 						break;
 
-					case 44:	// logical and
+					case (byte)OpCode.LogAnd:	// logical and
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX != 0 && iY != 0);
 						break;
 
-					case 45:	// logical or
+					case (byte)OpCode.LogOr:	// logical or
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX != 0 || iY != 0);
 						break;
 
-					case 46:	// logical not
+					case (byte)OpCode.LogNot:	// logical not
 						iX = localFrame.Pop();
 						localFrame.Push(iX == 0);
 						break;
 
-					case 47:	// ==
+					case (byte)OpCode.Equal:	// ==
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX == iY);
 						break;
 
-					case 48:	// !=
+					case (byte)OpCode.NotEqual:	// !=
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX != iY);
 						break;
 
-					case 49:	// >
+					case (byte)OpCode.Greater:	// >
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX > iY);
 						break;
 
-					case 50:	// <
+					case (byte)OpCode.Less:	// <
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX < iY);
 						break;
 
-					case 51:	// >=
+					case (byte)OpCode.GrtEqual:	// >=
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX >= iY);
 						break;
 
-					case 52:	// <=
+					case (byte)OpCode.LssEqual:	// <=
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						localFrame.Push(iX <= iY);
 						break;
 
-					case 53:	// negate
+					case (byte)OpCode.UnaryNeg:	// negate
 						iX = localFrame.Pop();
 						localFrame.Push(-iX);
 						break;
 
-					case 54:	// unary plus
+					case (byte)OpCode.UnaryPos:	// unary plus
 						iX = localFrame.Pop();
 						localFrame.Push(iX);
 						break;
 					// -----------------
 
-					case 56:	// increment
+					case (byte)OpCode.Inc:	// increment
 						iX = localFrame.Pop();
 						localFrame.Push(iX + 1);
 						break;
 
-					case 57:	// decrement
+					case (byte)OpCode.Dec:	// decrement
 						iX = localFrame.Pop();
 						localFrame.Push(iX - 1);
 						break;
 
-					case 64:	// shift left 1
+					case (byte)OpCode.MulC2:	// shift left 1
 						iX = localFrame.Pop();
 						localFrame.Push(iX << 1);
 						break;
 
-					case 65:	// shift left 2
+					case (byte)OpCode.MulC4:	// shift left 2
 						iX = localFrame.Pop();
 						localFrame.Push(iX << 2);
 						break;
 
-					case 80:	// relative jump
+					case (byte)OpCode.GotoS:	// relative jump
 						pc++;
 						// The offset is little-endian and signed: the low byte is widened to
 						// short, then the high byte shifted into the top eight bits, so 0xF8 0xFF
@@ -365,7 +365,7 @@ namespace CodeScript
 						pc = opcodeAddress + jumpValue - 1;
 						break;
 
-					case 81:	// jump if zero
+					case (byte)OpCode.JumpZS:	// jump if zero
 						pc++;
 						jumpValue = bytecode[pc];
 						pc++;
@@ -375,7 +375,7 @@ namespace CodeScript
 							pc = opcodeAddress + jumpValue - 1;
 						break;
 
-					case 82:	// jump if not zero
+					case (byte)OpCode.JumpNZS:	// jump if not zero
 						pc++;
 						jumpValue = bytecode[pc];
 						pc++;
@@ -385,7 +385,7 @@ namespace CodeScript
 							pc = opcodeAddress + jumpValue - 1;
 						break;
 
-					case 83:	// absolute jump
+					case (byte)OpCode.Goto:	// absolute jump
 						pc++;
 						iValue = bytecode[pc];
 						pc++;
@@ -399,15 +399,15 @@ namespace CodeScript
 						pc = iValue - 1;
 						break;
 
-					case 84:	// call, discard result
-					case 85:	// call, push result
+					case (byte)OpCode.Call:	// call, discard result
+					case (byte)OpCode.CallV:	// call, push result
 						pc++;
 						iValue = bytecode[pc];
 						pc++;
 						iValue |= bytecode[pc] << 8;
 						// A failed call aborts the current method with false, and that failure
 						// propagates up through every CallMethod frame.
-						if (!CallMethodIndex(method, memory, localFrame, iValue, (opcode == 85))) {
+						if (!CallMethodIndex(method, memory, localFrame, iValue, (opcode == (byte)OpCode.CallV))) {
 							// The stopwatch is stopped on every exit path so the watchdog of a
 							// caller is not confused by a stale timer.
 							deadmanCheck.Stop();
@@ -415,69 +415,69 @@ namespace CodeScript
 						}
 						break;
 
-					case 86:	// return
+					case (byte)OpCode.Ret:	// return
 
 						endExecution = true;
 						break;
 
-					case 87:	// return value
+					case (byte)OpCode.RetV:	// return value
 						// The returned value is the top of this frame's stack; anything left below
 						// it is discarded with the frame.
 						returnValue = localFrame.Pop();
 						endExecution = true;
 						break;
 
-					case 96:	// load byte
+					case (byte)OpCode.LoadByte:	// load byte
 						iX = localFrame.Pop();
 						iY = memory.GetValue(iX, 1);
 						localFrame.Push(iY);
 						break;
 
-					case 97:	// load short
+					case (byte)OpCode.LoadUShort:	// load short
 						iX = localFrame.Pop();
 						iY = memory.GetValue(iX, 2);
 						localFrame.Push(iY);
 						break;
 
-					case 98:	// load word
+					case (byte)OpCode.LoadInt:	// load word
 						iX = localFrame.Pop();
 						iY = memory.GetValue(iX, 4);
 						localFrame.Push(iY);
 						break;
 
-					case 100:	// store byte
+					case (byte)OpCode.StoreByte:	// store byte
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 1, iY);
 						break;
 
-					case 101:	// store short
+					case (byte)OpCode.StoreUShort:	// store short
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 2, iY);
 						break;
 
-					case 102:	// store word
+					case (byte)OpCode.StoreInt:	// store word
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 4, iY);
 						break;
 
-					case 104:	// store byte, keep value
+					case (byte)OpCode.StorePushByte:	// store byte, keep value
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 1, iY);
 						localFrame.Push(iY);
 						break;
 
-					case 105:	// store short, keep value
+					case (byte)OpCode.StorePushUShort:	// store short, keep value
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 2, iY);
 						localFrame.Push(iY);
 						break;
 
-					case 106:	// store word, keep value
+					case (byte)OpCode.StorePushInt:	// store word, keep value
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						memory.SetValue(iX, 4, iY);
@@ -486,7 +486,7 @@ namespace CodeScript
 
 					// The index and base address are pushed back in their original order so the
 					// following index arithmetic still finds them.
-					case 112:	// check array bounds
+					case (byte)OpCode.DbgPop:	// check array bounds
 						iY = localFrame.Pop();
 						iX = localFrame.Pop();
 						method.script.CheckArrayBounds(method, iY, iX);
@@ -495,14 +495,14 @@ namespace CodeScript
 						break;
 
 					// The line is pushed before the column, so the column is popped first.
-					case 114:	// line and column
+					case (byte)OpCode.DebugInfo:	// line and column
 						debugColumn = localFrame.Pop();
 						debugLine = localFrame.Pop();
 						break;
 
 					// Opcodes 0 and 115 are deliberately no-ops.
-					case 0:
-					case 115:
+					case (byte)OpCode.Nop:
+					case (byte)OpCode.DebugBreak:
 						break;
 
 					default:
@@ -1725,7 +1725,7 @@ namespace CodeScript
 			int index = localFrame.Pop();
 
 			// Indexes outside 0 to 127 are ignored silently.
-			if (index >= 0 && index < 128) {
+			if (index >= 0 && index < Simulator.maxLEDs) {
 				Simulator.ledColors[index] = color;
 			}
 
@@ -1742,7 +1742,7 @@ namespace CodeScript
 			int result = 0;
 
 			// Out-of-range indexes read as 0.
-			if (index >= 0 && index < 128) {
+			if (index >= 0 && index < Simulator.maxLEDs) {
 				result = Simulator.ledColors[index];
 			}
 			if (pushReturn)

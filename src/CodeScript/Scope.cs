@@ -180,10 +180,10 @@ namespace CodeScript
       // 131079. Int and other types use separate bases, 131072 and 65536.
       if (type == VariableType.Int)
         variable.address = 
-          131072 + address - index;
+          Memory.integerAddress + address - index;
       else
         variable.address = 
-          65536 + address - index;
+          Memory.booleanAddress + address - index;
 
       return variable;
     }
