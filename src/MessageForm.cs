@@ -87,9 +87,9 @@ namespace CANcreate
 
 			// DoubleBuffered is protected on Control, so reflection is the only way to set it on a
 			// ListView from outside.
-			System.Reflection.PropertyInfo aProp = typeof(System.Windows.Forms.Control).GetProperty("DoubleBuffered", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			System.Reflection.PropertyInfo doubleBufferedProperty = typeof(System.Windows.Forms.Control).GetProperty("DoubleBuffered", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
-			aProp.SetValue(c, true, null);
+			doubleBufferedProperty.SetValue(c, true, null);
 		}
 		
 		private void updateTimer_Tick(object sender, EventArgs e)

@@ -250,8 +250,8 @@ namespace CANcreate
               {
                 // Switches are numbered from 1, four per byte in order: byte 2, field 3 gives 2 *
                 // 4 + 3 + 1 = 12. Eight bytes cover switches 1 to 32.
-                int ID = b * 4 + s + 1;
-                AddMessage("Switch #{0} {1}.", ID, pressed ? "Pressed" : "Released");
+                int switchNumber = b * 4 + s + 1;
+                AddMessage("Switch #{0} {1}.", switchNumber, pressed ? "Pressed" : "Released");
               }
             }
           }
@@ -450,24 +450,24 @@ namespace CANcreate
 
     private void readButton_Click(object sender, EventArgs e)
     {
-      TCLightMsg writeMsg = new TCLightMsg(), msg;
+      TCLightMsg requestMsg = new TCLightMsg(), msg;
 
       int ID = (identifierComboBox.SelectedItem as Plus1ID).ID;
       int length = Global.Atoi(lengthTextBox.Text);
 
-      writeMsg.ID = 0x000007FF;
-      writeMsg.Len = 8;
-      writeMsg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
-      writeMsg.Data[0] = (byte)(3 + length);
-      writeMsg.Data[1] = 0x22;
-      writeMsg.Data[2] = (byte)(ID >> 8);
-      writeMsg.Data[3] = (byte)(ID);
-      writeMsg.Data[4] = 0x00;
-      writeMsg.Data[5] = 0x00;
-      writeMsg.Data[6] = 0x00;
-      writeMsg.Data[7] = 0x00;
+      requestMsg.ID = 0x000007FF;
+      requestMsg.Len = 8;
+      requestMsg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
+      requestMsg.Data[0] = (byte)(3 + length);
+      requestMsg.Data[1] = 0x22;
+      requestMsg.Data[2] = (byte)(ID >> 8);
+      requestMsg.Data[3] = (byte)(ID);
+      requestMsg.Data[4] = 0x00;
+      requestMsg.Data[5] = 0x00;
+      requestMsg.Data[6] = 0x00;
+      requestMsg.Data[7] = 0x00;
 
-      Connect.TransmitMessage(writeMsg);
+      Connect.TransmitMessage(requestMsg);
 
       Stopwatch sw = new Stopwatch();
       sw.Start();
@@ -487,7 +487,7 @@ namespace CANcreate
               sw.Stop();
               return;
             }
-            else if (msg.Data[0] == (byte)(3 + length) && msg.Data[1] == 0x62 && msg.Data[2] == writeMsg.Data[2] && msg.Data[3] == writeMsg.Data[3])
+            else if (msg.Data[0] == (byte)(3 + length) && msg.Data[1] == 0x62 && msg.Data[2] == requestMsg.Data[2] && msg.Data[3] == requestMsg.Data[3])
             {
               int value = msg.Data[4];
               value |= msg.Data[5] << 8;
@@ -511,23 +511,23 @@ namespace CANcreate
 
     public bool ReadPlus1ID(int ID, int dataLength, out uint value)
     {
-      TCLightMsg msg0 = new TCLightMsg(), msg;
+      TCLightMsg requestMsg = new TCLightMsg(), msg;
 
       value = 0;
 
-      msg0.ID = 0x000007FF;
-      msg0.Len = 8;
-      msg0.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
-      msg0.Data[0] = (byte)(3 + dataLength);
-      msg0.Data[1] = 0x22;
-      msg0.Data[2] = (byte)(ID >> 8);
-      msg0.Data[3] = (byte)(ID);
-      msg0.Data[4] = 0x00;
-      msg0.Data[5] = 0x00;
-      msg0.Data[6] = 0x00;
-      msg0.Data[7] = 0x00;
+      requestMsg.ID = 0x000007FF;
+      requestMsg.Len = 8;
+      requestMsg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
+      requestMsg.Data[0] = (byte)(3 + dataLength);
+      requestMsg.Data[1] = 0x22;
+      requestMsg.Data[2] = (byte)(ID >> 8);
+      requestMsg.Data[3] = (byte)(ID);
+      requestMsg.Data[4] = 0x00;
+      requestMsg.Data[5] = 0x00;
+      requestMsg.Data[6] = 0x00;
+      requestMsg.Data[7] = 0x00;
 
-      Connect.TransmitMessage(msg0);
+      Connect.TransmitMessage(requestMsg);
 
       Stopwatch sw = new Stopwatch();
       sw.Start();
@@ -547,11 +547,11 @@ namespace CANcreate
               sw.Stop();
               return false;
             }
-            else if (msg.Data[1] == 0x62 && msg.Data[2] == msg0.Data[2] && msg.Data[3] == msg0.Data[3])
+            else if (msg.Data[1] == 0x62 && msg.Data[2] == requestMsg.Data[2] && msg.Data[3] == requestMsg.Data[3])
             {
               // If the reply's length byte differs from the request, the length comes from the
               // reply. A length outside 1 to 4 matches no case below, so value stays 0.
-              if (msg.Data[0] != msg0.Data[0])
+              if (msg.Data[0] != requestMsg.Data[0])
               {
                 dataLength = msg.Data[0] - 3;
                 AddMessage("Data length does not match! Received {0}.", dataLength);

@@ -731,8 +731,8 @@ namespace CANcreate
             {
                 // Length of data for this message.
 
-                int m = Math.Min( 8, transmitCount - transmitIndex );
-                if ( m <= 0 )
+                int dataLength = Math.Min( 8, transmitCount - transmitIndex );
+                if ( dataLength <= 0 )
                 {
                     break;
                 }
@@ -749,9 +749,9 @@ namespace CANcreate
 
                 msg.MsgType = TPCANMessageType.PCAN_MESSAGE_STANDARD;
                 msg.ID = (uint)(transmitIndex % canBufferSize) / 8;
-                msg.Len = (byte)m;
+                msg.Len = (byte)dataLength;
 
-                for( int i = 0; i < m; i++ )
+                for( int i = 0; i < dataLength; i++ )
                 {
                     msg.Data[i] = transmitBuffer[transmitIndex + i];
                 }

@@ -510,17 +510,17 @@ namespace CANcreate
 			if (String.IsNullOrWhiteSpace(text))
 				return 0;
 
-			int dta = 0;
-			// A failed parse leaves dta at 0, so non-numeric text reads as 0 rather than throwing.
-			int.TryParse(text, out dta);
+			int value = 0;
+			// A failed parse leaves value at 0, so non-numeric text reads as 0 rather than throwing.
+			int.TryParse(text, out value);
 
-			return dta;
+			return value;
 		}
 
 		public static UInt32 Hextoi(string text)
 		{
 			// Special case for null/empty strings
-			UInt32 dta = 0;
+			UInt32 value = 0;
 			if (text == null)
 				return 0;
 
@@ -531,13 +531,13 @@ namespace CANcreate
 			{
 				// Accepts an optional "0x" prefix; invalid or out-of-range text is swallowed and
 				// returns 0. Surrounding spaces are not trimmed.
-				dta = Convert.ToUInt32(text, 16);
+				value = Convert.ToUInt32(text, 16);
 			}
 			catch
 			{
 			}
 
-			return dta;
+			return value;
 		}
 
 		// Debug output goes to the console.

@@ -323,9 +323,7 @@ namespace CANcreate
 
         private void commandAddressButton_Click(object sender, EventArgs e)
         {
-            // This local hides the toolAddress field. The field is still what SendMultipacketData
-            // uses as the source.
-            int toolAddress = (int)Global.Hextoi(commandAddressTextBox.Text);
+            int newAddress = (int)Global.Hextoi(commandAddressTextBox.Text);
 
             List<byte> buffer = new List<byte>();
 
@@ -336,10 +334,10 @@ namespace CANcreate
 
             // Payload is the 8-byte NAME followed by the new address, 9 bytes in total, which
             // makes 2 data frames.
-            buffer.Add((byte)toolAddress);
+            buffer.Add((byte)newAddress);
 
             AddMessage("");
-            AddMessage("Commading module to address {0:X2}...", toolAddress);
+            AddMessage("Commading module to address {0:X2}...", newAddress);
 
             SendMultipacketData(0xFED8, buffer);
         }

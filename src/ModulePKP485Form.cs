@@ -993,19 +993,19 @@ namespace CANcreate
             for (int i = 0; i < ledCount; i++)
             {
                 // Test current
-                int j1 = i;
-                int j2 = ((repeatIndex & 1) == 0) ? 0x00 : 0x01;
-                SendLedCommand(j1, j2);
+                int currentIndex = i;
+                int currentState = ((repeatIndex & 1) == 0) ? 0x00 : 0x01;
+                SendLedCommand(currentIndex, currentState);
 
                 // Test intensity
-                int j3 = ledCount + i;
-                int j4 = ((repeatIndex & 2) == 0) ? 0x00 : 0x01;
-                SendLedCommand(j3, j4);
+                int intensityIndex = ledCount + i;
+                int intensityState = ((repeatIndex & 2) == 0) ? 0x00 : 0x01;
+                SendLedCommand(intensityIndex, intensityState);
 
                 // Test alternate
-                int j5 = ledCount * 2 + i;
-                int j6 = ((repeatIndex & 4) == 0) ? 0x00 : 0x01;
-                SendLedCommand(j5, j6);
+                int alternateIndex = ledCount * 2 + i;
+                int alternateState = ((repeatIndex & 4) == 0) ? 0x00 : 0x01;
+                SendLedCommand(alternateIndex, alternateState);
             }
 
             repeatIndex = (repeatIndex + 1) % 8;

@@ -161,13 +161,13 @@ namespace CANcreate
             {
                 if (isComplete)
                     return 1.0f;
-                int index = 0;
+                int pressedCount = 0;
                 for (int i = 0; i < pressedButtons.Length; i++)
                 {
                     if (pressedButtons[i])
-                        index++;
+                        pressedCount++;
                 }
-                return (float)index / (pressedButtons.Length + 1);
+                return (float)pressedCount / (pressedButtons.Length + 1);
             } 
         }
 
@@ -341,12 +341,12 @@ namespace CANcreate
         {
             if (form.moduleInfo == null)
                 return false;
-            int num = form.moduleInfo.ledsPerSwitch;
-            int count = 0;
+            int ledsPerSwitch = form.moduleInfo.ledsPerSwitch;
+            int extraLedCount = 0;
             // On a PKU1200M, switch index 1 drives three more LED registers than ledsPerSwitch.
             if (form.moduleInfo.module.Equals("PKU1200M", StringComparison.InvariantCultureIgnoreCase) && index == 1)
             {
-                count = 3;
+                extraLedCount = 3;
             }
 
             uint value = 0;
@@ -371,9 +371,9 @@ namespace CANcreate
 
             // LED registers start at 10, with ledsPerSwitch registers for each switch. For
             // example, with 2 per switch, switch 3 writes registers 16 and 17.
-            for (int i = 0; i < (num + count); i++)
+            for (int i = 0; i < (ledsPerSwitch + extraLedCount); i++)
             {
-                if (!form.WriteRegisterVerify(10 + (index * num) + i, value))
+                if (!form.WriteRegisterVerify(10 + (index * ledsPerSwitch) + i, value))
                 {
                     return false;
                 }
@@ -759,9 +759,9 @@ namespace CANcreate
                 return 0;
             // Steps 1-6 and 7-12 drive the same output, because the short test needs it switched
             // on. For example, step 8 gives (8 - 1) % 6 = 1, which is bit 1, output 2.
-            int indexByte1 = ((step - 1) % 6);
+            int outputBit = ((step - 1) % 6);
 
-            return ((uint)1) << indexByte1;
+            return ((uint)1) << outputBit;
         }
 
         public override void TransmitControl()

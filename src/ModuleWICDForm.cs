@@ -788,9 +788,9 @@ namespace CANcreate
         /// <summary>
         /// Converts the given value to a text value to display to the user.
         /// </summary>
-        private string ConvertDhcpToText(int authMode)
+        private string ConvertDhcpToText(int dhcpMode)
         {
-            switch (authMode)
+            switch (dhcpMode)
             {
                 case 0:
                     return "OFF";

@@ -200,17 +200,17 @@ namespace CANcreate
 
             buffer[9] = (byte)('0' + msg.Len);
 
-            int t = 10;
+            int position = 10;
             for (int c = 0; c < msg.Len; c++)
             {
-                UIntToBuffer(msg.Data[c], 2, buffer, t);
-                t += 2;
+                UIntToBuffer(msg.Data[c], 2, buffer, position);
+                position += 2;
             }
 
-            buffer[t++] = (byte)'\r';
-            buffer[t++] = (byte)'\n';
+            buffer[position++] = (byte)'\r';
+            buffer[position++] = (byte)'\n';
 
-            SendPacketToAllClients(buffer, 0, t);
+            SendPacketToAllClients(buffer, 0, position);
         }
 
         private static void SendPacketToAllClients(byte[] buffer, int offset, int size)
@@ -353,12 +353,12 @@ namespace CANcreate
         {
             for (int c = 0; c < digits; c++)
             {
-                uint t = ((value >> (((digits - c - 1) * 4)))) & 0xF;
+                uint digit = ((value >> (((digits - c - 1) * 4)))) & 0xF;
 
-                if (t <= 9)
-                    buffer[offset + c] = (byte)('0' + t);
+                if (digit <= 9)
+                    buffer[offset + c] = (byte)('0' + digit);
                 else
-                    buffer[offset + c] = (byte)('A' + (t - 10));
+                    buffer[offset + c] = (byte)('A' + (digit - 10));
             }
         }
 
