@@ -346,7 +346,7 @@ namespace CANcreate
 				}
 				else
 				{
-					item.BackColor = System.Drawing.Color.FromArgb((Int32) 255, (byte) 224, (byte) 240, (byte) 255);
+					item.BackColor = System.Drawing.Color.FromArgb(255, 224, 240, 255);
 
 				}
 				color = !color;

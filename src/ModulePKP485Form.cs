@@ -1417,7 +1417,7 @@ namespace CANcreate
             buffer[0] = (byte)(moduleAddress | 0x10);
             buffer[1] = (byte)(0x80);
             buffer[2] = (byte)(0x77);
-            buffer[3] = (byte)(data);
+            buffer[3] = data;
             WriteSerialData(buffer, 0, buffer.Length);
             // The flag is cleared by the repeat timer, which unchecks Repeat Broadcast on its next
             // tick.
@@ -1431,7 +1431,7 @@ namespace CANcreate
             buffer[0] = (byte)(moduleAddress | 0x10);
             buffer[1] = (byte)(0x80);
             buffer[2] = (byte)(0x78);
-            buffer[3] = (byte)(data);
+            buffer[3] = data;
             WriteSerialData(buffer, 0, buffer.Length);
             cancelRepeat = cancelRepeatCheckBox.Checked;
         }
@@ -1494,7 +1494,7 @@ namespace CANcreate
             buffer[0] = (byte)(moduleAddress | 0x10);
             buffer[1] = (byte)(0x80);
             buffer[2] = (byte)(0x7d);
-            buffer[3] = (byte)(data);
+            buffer[3] = data;
             WriteSerialData(buffer, 0, buffer.Length);
             cancelRepeat = cancelRepeatCheckBox.Checked;
         }

@@ -241,10 +241,7 @@ namespace CANcreate
 
 		int GetLedsPerSwitch(int switchIndex, out int offset)
 		{
-			string module;
-			module = GetModuleInfo().module;
-
-			switch (module)
+			switch (GetModuleInfo().module)
 			{
 				case "PKU1200M":
 					// On PKU1200M the first two switches use ledsPerSwitch LEDs each, and every
@@ -610,11 +607,7 @@ namespace CANcreate
 			}
 			else
 			{
-				string moduleDescription;
-				moduleDescription = CAN.GetModuleDescription();
-
-				string message = string.Format("Module interrogated as: {0}", moduleDescription);
-				AddMessage(message);
+				AddMessage("Module interrogated as: {0}", CAN.GetModuleDescription());
 				SelectModuleID(CAN.moduleID);
 			}
 		}
@@ -787,7 +780,7 @@ namespace CANcreate
 				return;
 			}
 			AddMessage("Success reading active high register.");
-			SetActiveHighControl((int)value);
+			SetActiveHighControl(value);
 		}
 
 		private void analogCalibrationToolStripMenuItem_Click(object sender, EventArgs e)

@@ -717,7 +717,7 @@ namespace CANcreate
 		{
 			if (requestRelayWrite)
 			{
-				int writeResult = CAN.WriteRegister(0, (uint)GetRelayControl());
+				int writeResult = CAN.WriteRegister(0, GetRelayControl());
 
 				if (writeResult == -1)
 				{
