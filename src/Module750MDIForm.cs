@@ -207,7 +207,7 @@ namespace CANcreate
             byte[] buffer = new byte[8];
             buffer[0] = 0x40;
             AddMessage("");
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
 
             TCLightMsg msg = new TCLightMsg();
             Stopwatch sw = new Stopwatch();
@@ -222,7 +222,7 @@ namespace CANcreate
                     sw.Stop();
                     return;
                 }
-            } while (!Connect.ReceiveMessage(out msg, QueueType.ProgramForm) || (msg.ID != 0x1FFFFFFF || msg.Data[0] != 0x40));
+            } while (!Connect.ReceiveMessage(out msg, QueueType.ProgramForm) || (msg.ID != CAN.commandID || msg.Data[0] != 0x40));
             sw.Stop();
             AddMessageAndLog("Module time read:");
             // Reply layout: [1] year minus 2000, [2] month, [3] day, [4..6] hour, minute, second,
@@ -265,7 +265,7 @@ namespace CANcreate
 
             // Uses the same byte layout as the read reply. Each (byte) cast keeps only the low 8
             // bits, so the year must be 2000 to 2255 and the other fields 0 to 255.
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, new byte[] { 0x41, (byte)(year - 2000), (byte)month, (byte)day, (byte)hour, (byte)minute, (byte)second, (byte)wday });
+            Connect.TransmitMessage(1, CAN.commandID, 8, new byte[] { 0x41, (byte)(year - 2000), (byte)month, (byte)day, (byte)hour, (byte)minute, (byte)second, (byte)wday });
             AddMessage("");
             AddMessage("Set time command sent.");
             // Logs the text fields as typed, not the parsed values that were sent.
@@ -276,7 +276,7 @@ namespace CANcreate
         {
             byte[] buffer = new byte[8];
             buffer[0] = 0x42;
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
             AddMessage("");
             AddMessageAndLog("Touch screen verification command sent.");
         }
@@ -290,7 +290,7 @@ namespace CANcreate
         {
             byte[] buffer = new byte[8];
             buffer[0] = 0x43;
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
             AddMessage("");
             AddMessageAndLog("Open set clock command sent.");
         }
@@ -300,7 +300,7 @@ namespace CANcreate
             byte[] buffer = new byte[8];
             buffer[0] = 0x44;
             AddMessage("");
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
 
             // Waits for the reply whose first byte is 0x45, answering the 0x44 request.
             TCLightMsg msg = new TCLightMsg();
@@ -314,7 +314,7 @@ namespace CANcreate
                     sw.Stop();
                     return;
                 }
-            } while (!Connect.ReceiveMessage(out msg, QueueType.ProgramForm) || (msg.ID != 0x1FFFFFFF || msg.Data[0] != 0x45));
+            } while (!Connect.ReceiveMessage(out msg, QueueType.ProgramForm) || (msg.ID != CAN.commandID || msg.Data[0] != 0x45));
             sw.Stop();
             StringBuilder sb = new StringBuilder();
             // Bytes 1 to 7 are the text. Clamping to 32..127 shows zero padding as spaces and any
@@ -331,7 +331,7 @@ namespace CANcreate
             byte[] buffer = new byte[8];
             buffer[0] = 0x46;
             AddMessage("");
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
 
             TCLightMsg msg = new TCLightMsg();
             Stopwatch sw = new Stopwatch();
@@ -348,7 +348,7 @@ namespace CANcreate
                 }
                 if (Connect.ReceiveMessage(out msg, QueueType.ProgramForm))
                 {
-                    if (msg.ID == 0x1FFFFFFF)
+                    if (msg.ID == CAN.commandID)
                     {
                         if (msg.Data[0] == 0x47)
                         {
@@ -395,14 +395,14 @@ namespace CANcreate
         {
             byte[] buffer = new byte[8];
             buffer[0] = 0x48;
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
         }
 
         private void splashButton_Click(object sender, EventArgs e)
         {
             byte[] buffer = new byte[8];
             buffer[0] = 0x49;
-            Connect.TransmitMessage(1, 0x1FFFFFFF, 8, buffer);
+            Connect.TransmitMessage(1, CAN.commandID, 8, buffer);
             AddMessage("");
             // The splash refresh runs on the module after this command, hence the advice to wait
             // before rebooting.

@@ -69,7 +69,7 @@ namespace CANcreate
         void SendMessage(string text)
         {
             TCLightMsg msg = new TCLightMsg();
-            msg.ID = 0x1FFFFFFF;
+            msg.ID = CAN.commandID;
             msg.Len = 8;
             msg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
             msg.Data[0] = 0x55;

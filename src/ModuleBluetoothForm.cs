@@ -194,7 +194,7 @@ namespace CANcreate {
         private void ProcessMessage(TCLightMsg msg) {
             // Only messages with this exact ID are decoded. Any other message is ignored here,
             // though it is still listed raw when "Show Received Messages" is checked.
-            if(msg.ID != 0x1FFFFFFFu) { return; }
+            if(msg.ID != CAN.commandID) { return; }
 
             if(msg.Data[0] == (byte)'R') {
                 // UART data message.

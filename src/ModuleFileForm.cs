@@ -202,7 +202,7 @@ namespace CANcreate
 
             // Handle response packet.
 
-            if ( msg.ID == 0x1FFFFFFF )
+            if ( msg.ID == CAN.commandID )
             {
                 if ( msg.Data[0] == 0xC2 )
                 {

@@ -518,17 +518,17 @@ namespace CANcreate
 			if (info.rows != 0)
 			{
 				this.height = info.rows;
-				if (height > 4)
+				if (height > MaxRow)
 				{
-					height = 4;
+					height = MaxRow;
 				}
 				// Width comes from the switch count split across the rows, capped at 10 columns
 				// and 4 rows to fit the button matrix. For example, 12 switches on 3 rows gives
 				// width 4. With no row count given, a 4 by 2 layout is assumed.
 				this.width = switchCount / height;
-				if (width > 10)
+				if (width > MaxColumn)
 				{
-					width = 10;
+					width = MaxColumn;
 				}
 			}
 			else
@@ -542,13 +542,13 @@ namespace CANcreate
 			if (enableAuxIO != AuxIOType.None)
 			{
 				// AIN switches are enabled as per AuxInputs.
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < MaxAddOnKey; i++)
 				{
 					addOnKeyList[i].Enabled = i < auxInputs;
 				}
 
 				// Alternative function is available
-				for (int i = 0; i < 16; i++)
+				for (int i = 0; i < MaxRelay; i++)
 				{
 					relayList[i].Text = String.Format("Drive #{0}", i + 1);
 					currentList[i].Enabled = false;
@@ -558,14 +558,14 @@ namespace CANcreate
 			else
 			{
 				// AIN switches are not available
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < MaxAddOnKey; i++)
 				{
 					addOnKeyList[i].Enabled = false;
 				}
 
 
 				// Alternative function is not available.
-				for (int i = 0; i < 16; i++)
+				for (int i = 0; i < MaxRelay; i++)
 				{
 					relayList[i].Text = String.Format("Relay #{0}", i + 1);
 					currentList[i].Enabled = (i < outputCount );
@@ -741,7 +741,7 @@ namespace CANcreate
 
 		private void simulatorModeCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < MaxRelay; i++)
 			{
 				NumericUpDown currentMon = currentList[i];
 				currentMon.ReadOnly = !simulatorModeCheckBox.Checked;

@@ -590,7 +590,7 @@ namespace CANcreate
             {
                 form.Sleep(1);
                 msg.MsgType = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_EXTENDED;
-                msg.ID = 0x1FFFFFFF;
+                msg.ID = CAN.commandID;
                 msg.Len = 8;
                 msg.Data[0] = 0xFE;
                 msg.Data[1] = 0;

@@ -161,7 +161,7 @@ namespace CANcreate
 
         private void ProcessCanMessage(TCLightMsg msg)
         {
-            if(msg.ID != 0x1FFFFFFF)        // GENERIC USERID.
+            if(msg.ID != CAN.commandID)        // GENERIC USERID.
             {
                 return;
             }
@@ -536,7 +536,7 @@ namespace CANcreate
             Stopwatch _loopTimer = new Stopwatch();
 
             TCLightMsg _msg = new TCLightMsg();
-            _msg.ID = 0x1FFFFFFF;     // GENERIC USERID.
+            _msg.ID = CAN.commandID;     // GENERIC USERID.
             _msg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
             _msg.Data[0] = (byte)1; // CMD_CHARS_TO_UART
 
@@ -659,7 +659,7 @@ namespace CANcreate
         private bool SendConfigMode(bool enabled)
         {
             TCLightMsg _msg = new TCLightMsg();
-            _msg.ID = 0x1FFFFFFF;     // GENERIC USERID.
+            _msg.ID = CAN.commandID;     // GENERIC USERID.
             _msg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
 
             // The enter frame uses all 8 data bytes and the exit frame only the command byte. Both
@@ -883,7 +883,7 @@ namespace CANcreate
         private bool SetBaudRate(int value)
         {
             TCLightMsg _msg = new TCLightMsg();
-            _msg.ID = 0x1FFFFFFF;     // GENERIC USERID.
+            _msg.ID = CAN.commandID;     // GENERIC USERID.
             _msg.MsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
             _msg.Len = 2;
 
