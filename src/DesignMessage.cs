@@ -180,6 +180,13 @@ namespace CANcreate {
 								} else if (v.BitCount < 32) {
 									script.AppendFormat("\t\t\t{0} = Data[{1}] | (Data[{2}] << 8) | (Data[{3}] << 16) | (Data[{4}] << 24) & 0x{5:X8};\n", v.Label, firstByte, firstByte + (v.BigEndian ? -1 : 1), firstByte + (v.BigEndian ? -2 : 2), firstByte + (v.BigEndian ? -3 : 3), Global.CreateBitMask(v.BitCount));
 								} // if
+							} else {
+								// Unaligned fields gather their bytes in the same order, then shift
+								// the field down to bit 0 and mask it.
+								script.AppendFormat("\t\t\t{0} = (Data[{1}]", v.Label, firstByte);
+								for (int i = 1; i <= Math.Abs(lastByte - firstByte); i++)
+									script.AppendFormat(" | (Data[{0}] << {1})", firstByte + (v.BigEndian ? -i : i), 8 * i);
+								script.AppendFormat(") >> {0} & 0x{1:X8};\n", v.BitOffset % 8, Global.CreateBitMask(v.BitCount));
 							} // if
 						} // if
 					} // foreach

@@ -1144,14 +1144,14 @@ namespace CANcreate
 		}
 
 		/// <summary>
-		/// An untitled file goes through the Save As dialog, except during autosave, which writes
-		/// directly to whatever filename is current.
+		/// An untitled file goes through the Save As dialog, except during autosave, which leaves it
+		/// unsaved and changed.
 		/// </summary>
 		public bool Save(bool autoSave, bool clearChanged)
 		{
-			if (!autoSave && filename == "Untitled")
+			if (filename == "Untitled")
 			{
-				return SaveAs();
+				return !autoSave && SaveAs();
 			}
 
 			if (!Parse.WriteStartDocument(filename))
@@ -1729,8 +1729,8 @@ namespace CANcreate
 
 		public void CenterFind(Position position, int page)
 		{
-			// The position is in design units, and the scroll is set without applying the zoom.
-			AutoScrollPosition = new System.Drawing.Point(position.X - ClientSize.Width / 2, position.Y - ClientSize.Height / 2);
+			// The position is in design units, so it is scaled by the zoom to give the scroll.
+			AutoScrollPosition = new System.Drawing.Point((int)(position.X * design.zoomLevel) - ClientSize.Width / 2, (int)(position.Y * design.zoomLevel) - ClientSize.Height / 2);
 			design.currentPage = page;
 
 			showFindPosition = position;
@@ -2013,7 +2013,7 @@ namespace CANcreate
 			//Update results
 			ShowResults();
 
-			// Autosaves after compiling and clears the changed flag.
+			// Autosaves after compiling and clears the changed flag, unless the design is untitled.
 			if (Settings.autoSaveAfterRoute)
 			{
 				Save(true, true);

@@ -315,6 +315,8 @@ namespace CANcreate
 				var destRect = new System.Drawing.Rectangle(xPos, yPos, resizedWidth, resizedHeight);
 
 				gr.DrawImage(sourceImage, destRect);
+				gr.Dispose();
+				sourceImage.Dispose();
 
 				return resizedImage;
 			}

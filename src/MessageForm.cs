@@ -100,7 +100,7 @@ namespace CANcreate
 
 			// At most 64 queued messages are added per tick. Anything still waiting is picked up
 			// on later ticks, 10 ms apart.
-			for (i=0; Connect.ReceiveMessage(out msg, QueueType.MessageForm) && i<64; i++)
+			for (i=0; i<64 && Connect.ReceiveMessage(out msg, QueueType.MessageForm); i++)
 			{
 				AddReceiveMessage(msg, MessageSource.Hardware);
 			}

@@ -22,12 +22,8 @@ namespace CANcreate
 
         public static void WriteLine(string text)
         {
-            foreach (char c in text)
-            {
-                // Each char is cut to its low byte, so characters above 255 are written wrongly
-                // even though the header says utf-8.
-                binaryWriter.Write((byte)c);
-            }
+            // Written as utf-8, as the header says.
+            binaryWriter.Write(Encoding.UTF8.GetBytes(text));
 
             // Carriage return and line feed
             binaryWriter.Write((byte)13);
@@ -35,10 +31,7 @@ namespace CANcreate
         }
         public static void WriteRawText(string text)
         {
-            foreach (char c in text)
-            {
-                binaryWriter.Write((byte)c);
-            }
+            binaryWriter.Write(Encoding.UTF8.GetBytes(text));
         }
         public static bool WriteStartDocument(string filename)
         {
@@ -186,11 +179,20 @@ namespace CANcreate
                 readPosition = 0;
 
                 FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                readBuffer = new byte[fileStream.Length];
+                byte[] bytes = new byte[fileStream.Length];
                 // A single Read call is assumed to fill the whole buffer, and the cast limits
                 // files to int.MaxValue bytes.
-                fileStream.Read(readBuffer, 0, (int)fileStream.Length);
+                fileStream.Read(bytes, 0, (int)fileStream.Length);
                 fileStream.Close();
+                // A file saved one byte per char, before utf-8 was written, is read as Latin-1.
+                try
+                {
+                    readBuffer = new UTF8Encoding(false, true).GetChars(bytes);
+                }
+                catch (DecoderFallbackException)
+                {
+                    readBuffer = Encoding.GetEncoding("iso-8859-1").GetChars(bytes);
+                }
 
                 // Each pass reads one top-level element. The header's '?' puts the parser back in
                 // None mode, so the header is skipped.
@@ -214,7 +216,7 @@ namespace CANcreate
                 return false;
             }
         }
-        static byte[] readBuffer = null;
+        static char[] readBuffer = null;
         static int readPosition = 0;
         public static string exceptionMessage = null;
         /// <summary>
@@ -236,8 +238,7 @@ namespace CANcreate
 
             while (readPosition < readBuffer.Length)
             {
-                // Bytes are read as Latin-1 chars, so this mirrors the byte-per-char writer.
-                char c = (char)readBuffer[readPosition++];
+                char c = readBuffer[readPosition++];
 
                 if (c == '<' && mode != ParseMode.Tag)
                 {

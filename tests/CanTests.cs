@@ -256,9 +256,12 @@ namespace CANcreate.Tests
 			message.Type = DesignMessageType.Receive;
 			message.ID = 0x18FF0020;
 			message.valueList.Add(new DesignValue { Label = "SPEED", BitOffset = 8, BitCount = 16 });
+			message.valueList.Add(new DesignValue { Label = "LEVEL", BitOffset = 28, BitCount = 6 });
 			design.messageList.Add(message);
 			Wire speed = PublishTests.Input(design, PublishTests.AddPart(design, "VALUE", 300, 100).pinList[0]);
 			speed.label = "SPEED";
+			Wire level = PublishTests.Input(design, PublishTests.AddPart(design, "VALUE", 300, 300).pinList[0]);
+			level.label = "LEVEL";
 			Assert.True(DesignMessage.CompileDesignMessages(design));
 			Assert.True(Publish.Route(design, null));
 			Assert.True(CodeScript.CodeControl.Compile(design, null));
@@ -268,7 +271,7 @@ namespace CANcreate.Tests
 			try
 			{
 				PublishTests.Step(design);
-				TPCANMsg msg = new TPCANMsg { ID = 0x18FF0020, MSGTYPE = TPCANMessageType.PCAN_MESSAGE_EXTENDED, LEN = 8, DATA = new byte[] { 0, 0x34, 0x12, 0, 0, 0, 0, 0 } };
+				TPCANMsg msg = new TPCANMsg { ID = 0x18FF0020, MSGTYPE = TPCANMessageType.PCAN_MESSAGE_EXTENDED, LEN = 8, DATA = new byte[] { 0, 0x34, 0x12, 0x50, 0xFB, 0, 0, 0 } };
 				Assert.Equal(TPCANStatus.PCAN_ERROR_OK, PCANBasic.Write(listener, ref msg));
 				Stopwatch stopwatch = Stopwatch.StartNew();
 				while (speed.simulatorValue != 0x1234 && stopwatch.ElapsedMilliseconds < 2000)
@@ -277,6 +280,8 @@ namespace CANcreate.Tests
 					PublishTests.Step(design);
 				}
 				Assert.Equal(0x1234, speed.simulatorValue);
+				// Six bits from bit 28: the top of byte 3 and the bottom of byte 4.
+				Assert.Equal(0x35, level.simulatorValue);
 			}
 			finally
 			{

@@ -99,6 +99,8 @@ namespace CANcreate.Tests
 				Assert.False(doc.documentChanged);
 
 				doc.filename = copy;
+				// A label beyond Latin-1 is saved and read back whole.
+				design.wireList[0].label = "Δp";
 				Assert.True(doc.Save(false, true));
 				using (Doc reopened = Open(copy))
 					Assert.Equal(Describe(design), Describe(reopened.Design));
@@ -108,8 +110,46 @@ namespace CANcreate.Tests
 				Assert.True(System.Threading.Tasks.Task.Run(() => Parse.ParseDocument(copy)).Wait(5000));
 				using (Doc reopened = Open(copy))
 					Assert.Equal(Describe(design), Describe(reopened.Design));
+
+				// A file saved one byte per char before is still read as Latin-1.
+				File.WriteAllText(copy, File.ReadAllText(copy).Replace("Δp", "°p"), Encoding.GetEncoding("iso-8859-1"));
+				using (Doc reopened = Open(copy))
+					Assert.Equal("°p", reopened.Design.wireList[0].label);
 			}
 			File.Delete(copy);
+
+			// Routing an untitled design with autosave on writes no file and leaves it changed.
+			using (Doc doc = Open(twoParts))
+			{
+				doc.filename = "Untitled";
+				Settings.autoSaveAfterRoute = true;
+				try
+				{
+					Assert.True(Publish.Route(doc.Design, doc));
+				}
+				finally
+				{
+					Settings.autoSaveAfterRoute = false;
+				}
+				Assert.True(doc.documentChanged);
+				Assert.False(File.Exists("Untitled"));
+			}
+		}
+
+		[Fact]
+		public void FindCentresTheMatchAtTheZoom()
+		{
+			using (Doc doc = Open(twoParts))
+			{
+				doc.ClientSize = new System.Drawing.Size(400, 300);
+				doc.Design.zoomLevel = 0.5f;
+				doc.SetScrollSizes();
+				doc.findText = "NOT";
+				doc.ResetFind();
+				doc.ConductFind();
+				Assert.True(doc.showFind);
+				Assert.Equal((int)(doc.showFindPosition.X * 0.5f) - 200, -doc.AutoScrollPosition.X);
+			}
 		}
 
 		[Fact]
