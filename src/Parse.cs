@@ -22,8 +22,7 @@ namespace CANcreate
 
         public static void WriteLine(string text)
         {
-            // Written as utf-8, as the header says.
-            binaryWriter.Write(Encoding.UTF8.GetBytes(text));
+            WriteRawText(text);
 
             // Carriage return and line feed
             binaryWriter.Write((byte)13);
@@ -31,6 +30,7 @@ namespace CANcreate
         }
         public static void WriteRawText(string text)
         {
+            // Written as utf-8, as the header says.
             binaryWriter.Write(Encoding.UTF8.GetBytes(text));
         }
         public static bool WriteStartDocument(string filename)
